@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FastForwardItemBehaviour : ItemBehaviour
+{
+    public override AItemEffect StartItemEffect(GameObject parent)
+    {
+        return parent.AddComponent<FastForwardEffect>();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Derived collection of <c>GrindMove</c> and container to serialize them.
+/// </summary>
+[Serializable]
+public class GrindMoves : AMoves<GrindMove>
+{
+
+}

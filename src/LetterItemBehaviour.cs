@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class LetterItemBehaviour : ItemBehaviour
+{
+    LetterItemBehaviour()
+    {
+        triggerOnce = true;
+    }
+
+    public override AItemEffect StartItemEffect(GameObject parent)
+    {
+        // Letters have no timed effect, so no component is returned.
+        string letter = base.gameObject.GetComponentInChildren<LetterBehaviour>().letter;
+
+        IngameHUD.instance.OnLetterCollected(letter);
+
+        return null;
+    }
+}
