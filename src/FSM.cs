@@ -107,6 +107,11 @@ public abstract class AMFSM<EntityType, StateType> : AFSM<EntityType, StateType>
             					s.Init(entity);
         					}
 
+							/// <summary>Adds each state of the list.</summary>
+							public void AddStates<T>(List<T> list) where T : StateType {
+								foreach (T s in list) AddState(s);
+							}
+
 							/// <summary>A better interface to '<i>ChangeTo()</i>'.<para>Asks if the current state allows a transition, and then gives the state asked for.</para>
 							/// </summary>
         					public void ChangeTo(string nextState) {

@@ -1,6 +1,5 @@
 using Obdalio;
 using Obdalio.Modules.Scene;
-using Obdalio.Modules.Progress;
 using UnityEngine;
 
 public class LevelSceneController : MenuController

@@ -59,7 +59,7 @@ public class LevelSelection : APresenter {
 			e.bestScore.Text = "" + Singleton<GlobalSettings>.Instance.highscore.GetScore(currentChapter.levels[i].path);
 			e.bestTime.Text = ""+Shuffle_.FormatAsTime(Singleton<GlobalSettings>.Instance.highscore.GetTime(currentChapter.levels[i].path));
 			e.bestScore.style = Singleton<GlobalSettings>.Instance.highscore.IsPerfect(currentChapter.levels[i].path)?"bestScorePerfect":"bestScore";
-			e.bestScore.reloadStyle();
+			e.bestScore.reload_styles();
 			// The handler captures i, so each button picks its own level.
 			e.title.Up += (object sender, EventArgs args) => {
 				PickLevel(currentChapter.levels[i]);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Obdalio;
-using Obdalio.Modules.Progress;
 using Obdalio.Modules.Scene;
 using Obdalio.GUI;
 

@@ -34,11 +34,3 @@ public class SpawnTrigger : TriggerBehaviour {
 		transform.parent.GetComponentInChildren<Animation>().Stop();
 	}
 }
-
-public class SurfaceTrigger : TriggerBehaviour {
-	// the player is standing on this surface and moving 
-	public virtual void OnSkaterStay(ASkater skater) {}
-	// has just entered this surface from 'outside'
-	public virtual void OnSkaterEnter(ASkater skater) {}
-
-}

@@ -13,7 +13,7 @@ namespace Models
             /// <summary>
             /// COUNT marks the number of cities and is not a city itself.
             /// </summary>
-            NEW_YORK, LONDON, PARIS, MOSCOW, BEACH, COUNT
+            NONE = -1, NEW_YORK, LONDON, PARIS, MOSCOW, BEACH, COUNT
         }
 
         [XmlIgnore]

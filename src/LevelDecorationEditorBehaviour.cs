@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Places the chosen decoration where the mouse is and removes the one under it.
+/// </summary>
+public class LevelDecorationEditorBehaviour : BaseEditorBehaviour
+{
+	GameObject chosen;
+
+	protected override string GetEditedObjectType()
+	{
+		return "Decorations";
+	}
+
+	protected override void OnPrefabMouse(GameObject prefab)
+	{
+		if (Input.GetMouseButtonDown(0))
+			chosen = prefab;
+	}
+
+	protected override void OnLevelObjectMouse(GameObject decoration)
+	{
+		if (Input.GetMouseButtonDown(1))
+			level.RemoveDecoration(MouseWorld());
+		else
+			OnNothingMouse(MouseWorld());
+	}
+
+	protected override void OnNothingMouse(Vector3 position)
+	{
+		if (!Input.GetMouseButtonDown(0) || chosen == null)
+			return;
+		chosen.transform.position = position;
+		level.AddDecoration(chosen);
+	}
+}

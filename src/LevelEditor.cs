@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Opens the level the editor route asked for and keeps the editing position, which the camera
+/// follows and where test play drops the player.
+/// </summary>
+public class LevelEditor : MonoBehaviour
+{
+	public float level_x;
+	public float level_y;
+	public GameObject camera_target;
+
+	void Start()
+	{
+		LevelBehaviour level = LevelBehaviour.instance;
+		if (EditorSceneController.command == "new")
+			level.CreateNew(EditorSceneController.level_name, EditorSceneController.city);
+		else if (EditorSceneController.command == "load")
+			level.Load(EditorSceneController.level_name);
+		level_x = level.slices[0].Anchor_l.transform.position.x;
+		FollowerCam.instance.target = camera_target.GetComponent<CamTarget>();
+	}
+
+	void Update()
+	{
+		// The height is the top of the ground below the editing position.
+		RaycastHit hit;
+		if (Physics.Raycast(new Vector3(level_x, 1000, 0), Vector3.down, out hit))
+			level_y = hit.point.y;
+		camera_target.transform.position = new Vector3(level_x, level_y, camera_target.transform.position.z);
+	}
+}
