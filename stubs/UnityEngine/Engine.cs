@@ -30,6 +30,7 @@ namespace UnityEngine
 			objects.Clear();
 			coroutines.Clear();
 			doomed.Clear();
+			exceptions.Clear();
 			pending_scene = null;
 			fixed_accumulator = 0;
 			Time.Reset();
@@ -80,12 +81,21 @@ namespace UnityEngine
 			return methods[key] = m;
 		}
 
+		/// <summary>Stand-in only: the exceptions the game's scripts threw, which the loop logged and went on.</summary>
+		public static readonly List<Exception> exceptions = new List<Exception>();
+
 		internal static object Call(Component c, string name, params object[] args)
 		{
 			MethodInfo m = Find(c.GetType(), name, args.Length);
 			if (m == null) return null;
 			try { return m.Invoke(c, m.GetParameters().Length == 0 ? null : args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			catch (TargetInvocationException e)
+			{
+				exceptions.Add(e.InnerException);
+				Debug.LogError(e.InnerException.GetType().Name + " in " + c.GetType().Name + "." + name + ": " + e.InnerException.Message
+					+ Environment.NewLine + e.InnerException.StackTrace);
+				return null;
+			}
 		}
 
 		internal static bool Invoke(Component c, string name, object[] args)
@@ -129,28 +139,29 @@ namespace UnityEngine
 
 		static void WakeAll(GameObject root)
 		{
-			foreach (GameObject g in Hierarchy(root).ToArray())
-				if (g.activeInHierarchy)
-					foreach (Component c in g.components.ToArray()) Wake(c);
+			foreach (GameObject g in Hierarchy(root).ToArray()) WakeOne(g);
 		}
 
-		internal static void ActivationChanged(GameObject g, bool was)
+		static void WakeOne(GameObject g)
 		{
-			if (g.is_asset || deferred != null) return;
-			bool now = g.activeInHierarchy;
-			if (now == was) return;
-			foreach (GameObject h in Hierarchy(g).ToArray())
-				foreach (Component c in h.components.ToArray())
+			if (g.activeInHierarchy && !g.destroyed)
+				foreach (Component c in g.components.ToArray()) Wake(c);
+		}
+
+		internal static void ActivationChanged(GameObject g)
+		{
+			if (g.is_asset || deferred != null || g.destroyed) return;
+			foreach (Component c in g.components.ToArray())
+			{
+				Behaviour b = c as Behaviour;
+				if (b == null || !(b is MonoBehaviour) || b.destroyed) continue;
+				if (g.active_self)
 				{
-					Behaviour b = c as Behaviour;
-					if (b == null || !(b is MonoBehaviour)) continue;
-					if (now && h.activeInHierarchy)
-					{
-						if (!b.awoken) Wake(b);
-						else if (b.enabled_) Call(b, "OnEnable");
-					}
-					else if (!now && b.awoken && b.enabled_ && h.active_self) Call(b, "OnDisable");
+					if (!b.awoken) Wake(b);
+					else if (b.enabled_) Call(b, "OnEnable");
 				}
+				else if (b.awoken && b.enabled_) Call(b, "OnDisable");
+			}
 		}
 
 		internal static void EnabledChanged(Behaviour b)
@@ -259,7 +270,16 @@ namespace UnityEngine
 			while (c.stack.Count > 0)
 			{
 				IEnumerator e = c.stack.Peek();
-				if (!e.MoveNext()) { c.stack.Pop(); continue; }
+				bool more;
+				try { more = e.MoveNext(); }
+				catch (Exception x)
+				{
+					exceptions.Add(x);
+					Debug.LogError(x.GetType().Name + " in a coroutine of " + c.owner.GetType().Name + ": " + x.Message + Environment.NewLine + x.StackTrace);
+					c.done = true;
+					return;
+				}
+				if (!more) { c.stack.Pop(); continue; }
 				object w = e.Current;
 				if (w is IEnumerator) { c.stack.Push((IEnumerator)w); continue; }
 				c.wait = w;
@@ -308,7 +328,12 @@ namespace UnityEngine
 			RunCoroutines(false);
 			foreach (MonoBehaviour b in Live()) if (b.enabled_ && b.started && !b.destroyed) Call(b, "LateUpdate");
 			GUI.BeginFrame();
-			foreach (MonoBehaviour b in Live()) if (b.enabled_ && !b.destroyed) Call(b, "OnGUI");
+			foreach (MonoBehaviour b in Live())
+				if (b.enabled_ && !b.destroyed)
+				{
+					if (!b.started) { b.started = true; Call(b, "Start"); }
+					if (b.enabled_ && !b.destroyed) Call(b, "OnGUI");
+				}
 			GUI.EndFrame();
 			RunCoroutines(true);
 			Input.EndFrame();
@@ -351,7 +376,7 @@ namespace UnityEngine
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray())
 						if (c is MonoBehaviour && !c.destroyed) Invoke(c, "OnLevelWasLoaded", new object[] { index });
-			foreach (GameObject g in built) if (g.transform.parent == null) WakeAll(g);
+			foreach (GameObject g in built) WakeOne(g);
 			pending_operation.isDone = true;
 		}
 

@@ -95,6 +95,8 @@ namespace UnityEngine
 		{
 			public string kind, text;
 			public Rect rect;
+			public int index;
+			internal bool Same(Drawn d) { return d.kind == kind && d.text == text && d.rect.Equals(rect) && d.index == index; }
 			public override string ToString() { return "[" + kind + "] " + text; }
 		}
 
@@ -105,24 +107,30 @@ namespace UnityEngine
 		public static List<Drawn> drawn = new List<Drawn>();
 		/// <summary>Stand-in only: text the host typed; the next text field drawn takes it.</summary>
 		public static string typed;
+		/// <summary>Stand-in only: the control the host clicks; while set, no other control takes the mouse.</summary>
+		public static Drawn target;
 
 		public static GUISkin skin;
 		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
 		public static int depth;
 		public static bool enabled = true;
 
-		internal static void Reset() { frame = new List<Drawn>(); drawn = new List<Drawn>(); offsets.Clear(); offset = Vector2.zero; typed = null; skin = null; }
+		internal static void Reset() { target = null; frame = new List<Drawn>(); drawn = new List<Drawn>(); offsets.Clear(); offset = Vector2.zero; typed = null; skin = null; }
 		internal static void BeginFrame() { frame = new List<Drawn>(); offsets.Clear(); offset = Vector2.zero; color = Color.white; depth = 0; enabled = true; }
 		internal static void EndFrame() { drawn = frame; }
 
 		static Rect Place(Rect r) { return new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height); }
-		static Rect Record(string kind, Rect r, string text)
+		static Drawn Record(string kind, Rect r, string text)
 		{
-			Rect abs = Place(r);
-			if (color.a > 0) frame.Add(new Drawn { kind = kind, text = text ?? string.Empty, rect = abs });
-			return abs;
+			Drawn d = new Drawn { kind = kind, text = text ?? string.Empty, rect = Place(r) };
+			d.index = frame.Count(x => x.kind == d.kind && x.text == d.text && x.rect.Equals(d.rect));
+			if (color.a > 0) frame.Add(d);
+			return d;
 		}
-		static bool Over(Rect abs) { return enabled && abs.Contains(Event.current.mousePosition); }
+		static bool Over(Drawn d)
+		{
+			return enabled && color.a > 0 && d.rect.Contains(Event.current.mousePosition) && (target == null || target.Same(d));
+		}
 
 		public static void Label(Rect r, string text) { Record("Label", r, text); }
 		public static void Label(Rect r, string text, GUIStyle style) { Record("Label", r, text); }

@@ -62,14 +62,16 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material sharedMaterial = new Material();
-		Material instance;
-		public Material material
+		public Material[] sharedMaterials = { new Material() };
+		Material[] instances;
+		public Material sharedMaterial { get { return sharedMaterials[0]; } set { sharedMaterials = new[] { value }; instances = null; } }
+		/// <summary>The renderer's own copies of its materials, made on first use.</summary>
+		public Material[] materials
 		{
-			get { return instance ?? (instance = new Material(sharedMaterial)); }
-			set { instance = value; sharedMaterial = value; }
+			get { return instances ?? (instances = sharedMaterials.Select(m => new Material(m)).ToArray()); }
+			set { sharedMaterials = value; instances = value; }
 		}
-		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
+		public Material material { get { return materials[0]; } set { materials = new[] { value }; } }
 		public Bounds bounds { get { return Physics.WorldBounds(transform, new Bounds(Vector3.zero, Vector3.one)); } }
 	}
 	public class MeshRenderer : Renderer { }
@@ -88,9 +90,9 @@ namespace UnityEngine
 		public bool emit = true, enabled = true;
 	}
 
+	[Serializable]
 	public class AnimationState
 	{
-		internal Animation owner;
 		internal bool queued;
 		public string name;
 		public AnimationClip clip;
@@ -104,7 +106,7 @@ namespace UnityEngine
 
 	public class Animation : Behaviour, IEnumerable
 	{
-		readonly List<AnimationState> states = new List<AnimationState>();
+		[SerializeField] List<AnimationState> states = new List<AnimationState>();
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
@@ -121,7 +123,7 @@ namespace UnityEngine
 		{
 			if (c == null) c = new AnimationClip { name = name };
 			states.RemoveAll(s => s.name == name);
-			states.Add(new AnimationState { owner = this, name = name, clip = c, length = c.length, wrapMode = c.wrapMode, weight = 1 });
+			states.Add(new AnimationState { name = name, clip = c, length = c.length, wrapMode = c.wrapMode, weight = 1 });
 			if (clip == null) clip = c;
 		}
 

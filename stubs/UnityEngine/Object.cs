@@ -74,22 +74,20 @@ namespace UnityEngine
 		public Transform transform { get { return transform_; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active_self; } }
-		public bool activeInHierarchy { get { return active_self && (transform_.parent == null || transform_.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		/// <summary>As in the old engine, an object is active by its own flag alone, whatever its parent's.</summary>
+		public bool activeInHierarchy { get { return active_self; } }
+		public bool active { get { return active_self; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
 			if (active_self == value) return;
-			bool was = activeInHierarchy;
 			active_self = value;
-			Engine.ActivationChanged(this, was);
+			Engine.ActivationChanged(this);
 		}
 
 		public void SetActiveRecursively(bool value)
 		{
-			bool was = activeInHierarchy;
-			foreach (GameObject g in Engine.Hierarchy(this)) g.active_self = value;
-			Engine.ActivationChanged(this, was);
+			foreach (GameObject g in Engine.Hierarchy(this).ToArray()) g.SetActive(value);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -212,6 +210,8 @@ namespace UnityEngine
 			get { return parent_; }
 			set
 			{
+				for (Transform t = value; t != null; t = t.parent_)
+					if (t == this) return;
 				Vector3 p = position, s = lossyScale;
 				Quaternion r = rotation;
 				if (parent_ != null) parent_.children.Remove(this);

@@ -30,7 +30,10 @@ namespace Obdalio.GUI
 		{
 			GUISkin skin = App.Instance.skin != null ? App.Instance.skin : UnityEngine.GUI.skin;
 			GUIStyle found = skin != null ? skin.FindStyle(name) : null;
-			return found != null ? new GUIStyle(found) : new GUIStyle { name = name };
+			GUIStyle result = found != null ? new GUIStyle(found) : new GUIStyle { name = name };
+			if (result.font != null && MapFont != null)
+				result.font = MapFont(result.font);
+			return result;
 		}
 
 		public override void Init()

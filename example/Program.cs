@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		/// <summary>
+		/// dotnet run --project example -- [--data DIR] [--verbose] [FILE]: plays the commands of FILE,
+		/// or of standard input, from the game's start.
+		/// </summary>
+		public static int Main(string[] args)
+		{
+			string data = null, file = null;
+			bool verbose = false;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--data") data = args[++i];
+				else if (args[i] == "--verbose") verbose = true;
+				else file = args[i];
+			}
+			if (data == null)
+				data = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+			Debug.output = line => { if (verbose || line.StartsWith("Warning") || line.StartsWith("Error")) Console.WriteLine("log: " + line); };
+			Game.Start(Path.GetFullPath(data));
+			TextReader input = file == null ? Console.In : new StreamReader(file);
+			string line;
+			while ((line = input.ReadLine()) != null)
+			{
+				if (line.Trim() == "quit") break;
+				if (line.Trim().Length > 0 && !line.TrimStart().StartsWith("#")) Console.WriteLine("> " + line.Trim());
+				Console.Write(Game.Command(line));
+			}
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A run of the game through the host, with a fresh data folder and the log it writes.
+/// </summary>
+public sealed class Play
+{
+	public readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	public readonly List<string> log = new List<string>();
+
+	public Play(RuntimePlatform platform = RuntimePlatform.LinuxPlayer, bool editor = false, SystemLanguage language = SystemLanguage.English)
+	{
+		Debug.output = log.Add;
+		Game.Start(data, platform, editor, language);
+	}
+
+	/// <summary>Starts the player again on the same data, as a restart of the program.</summary>
+	public void Restart(RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	{
+		Game.Start(data, platform);
+	}
+
+	/// <summary>Runs host commands, one a line; fails on a command that names nothing.</summary>
+	public string Do(params string[] lines)
+	{
+		string output = string.Empty;
+		foreach (string line in lines)
+		{
+			string said = Game.Command(line);
+			Assert.False(said.StartsWith("nothing") || said.StartsWith("unknown"), said);
+			output += said;
+		}
+		return output;
+	}
+
+	public string Screen() { return Game.Command("screen"); }
+
+	public List<string> Drawn() { return GUI.drawn.Select(d => d.text).ToList(); }
+
+	public string Scene { get { return Application.loadedLevelName; } }
+
+	public void NoExceptions() { Assert.Empty(Engine.exceptions.Select(e => e.ToString())); }
+}
