@@ -33,7 +33,7 @@ namespace Host
 			Engine.Reset();
 			Scenes.Register();
 			Engine.Boot();
-			Frames(4);
+			Seconds(1);
 		}
 
 		/// <summary>

@@ -40,7 +40,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Buttons with no caption get their field name, so that they can be clicked.
+		/// Buttons with no caption get their field name, so that they can be clicked, and a small
+		/// rect in the top left corner of their container where they have none of their own.
 		/// </summary>
 		static void Caption(object owner, int depth)
 		{
@@ -52,6 +53,7 @@ namespace Host
 					AView v = f.GetValue(owner) as AView;
 					Button b = v as Button;
 					if (b != null && string.IsNullOrEmpty(b.Text)) b.Text = f.Name;
+					if (b != null && b.dimension.Equals(new Rect(0, 0, 1, 1))) b.dimension = new Rect(0, 0, 0.1f, 0.05f);
 					if (v is Container) Caption(v, depth + 1);
 				}
 		}
@@ -93,7 +95,9 @@ namespace Host
 			cam.AddComponent<BoxedCam>();
 			cam.AddComponent<CameraBehaviour>();
 			Presenter<TitleMenuMain>("TitleMenuMain", true).connectedGO = Animated("TitleMenuAnimation", "In,Loop,Out");
-			Presenter<TitleMenuOptions>("TitleMenuOptions", false);
+			TitleMenuOptions options = Presenter<TitleMenuOptions>("TitleMenuOptions", false);
+			options.menu.soundLabel.Text = "Sound";
+			options.menu.musicLabel.Text = "Music";
 			Presenter<TitleMenuLevel>("TitleMenuLevel", false);
 			Presenter<NewLevelMenu>("NewLevelMenu", false).menu.NewLevelName.val = "My Level";
 			LoadLevelMenu load = Presenter<LoadLevelMenu>("LoadLevelMenu", false);
@@ -190,12 +194,22 @@ namespace Host
 			GameObject cam = MainCamera();
 			cam.AddComponent<Animation>().clips = "FlipCamera_Rotation,FlipCamera_RotationBack";
 			FollowerCam follower = cam.AddComponent<FollowerCam>();
+			follower.stiffness = editor ? 20 : 2;
+			follower.orthoDistanceScale = editor ? 1.4f : 2.8f;
 			Make<NotifyUserBehaviour>("NotifyUserBehaviour");
 			Make<WeatherEffectInstancer>("WeatherEffectInstancer");
 			Presenter<Dialog>("Dialog", false).connectedGO = Animated("DialogAnimation", "In,Loop,Out");
 			Presenter<IngameHUD>("IngameHUD", true);
 			Presenter<LevelIntro>("LevelIntro", true);
-			Presenter<LevelResultMenu>("LevelResultMenu", false);
+			LevelResultMenu result = Presenter<LevelResultMenu>("LevelResultMenu", false);
+			result.menu.pointHead.Text = "Points";
+			result.menu.comboHead.Text = "Best combo";
+			result.menu.BonusHead.Text = "Time bonus";
+			result.menu.HighScoreHead.Text = "Highscore";
+			result.menu.LevelTimeHead.Text = "Time";
+			result.menu.PerfectLabel.Text = "Perfect!";
+			result.menu.NewHighscoreLabel.Text = "New highscore!";
+			result.newBoardContainer.newBoard.Text = "New board!";
 			GameObject player = Skater(editor);
 			follower.target = player.GetComponent<CamTarget>();
 			Make<LevelBehaviour>("Level");

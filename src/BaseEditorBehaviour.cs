@@ -73,17 +73,33 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 			return;
 
 		prefab_visualisations = new GameObject("Prefab Visualisations");
-		Vector3 corner = cam.ScreenToWorldPoint(new Vector3(0, 0, 0));
-		float x = corner.x + 1.0f;
+		// Pieces go side by side in rows as wide as the view, the first row lowest.
+		float view = cam.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x - cam.ScreenToWorldPoint(Vector3.zero).x - 1.0f;
+		float x = 0, y = 0;
 		foreach (GameObject prefab in Palette())
 		{
 			GameObject go = Instantiate(prefab) as GameObject;
 			go.name = prefab.name;
 			go.transform.parent = prefab_visualisations.transform;
-			go.transform.position = new Vector3(x, corner.y + 1.0f, 0);
-			x += GetObjectBounds(go).size.x + 0.5f;
+			float width = GetObjectBounds(go).size.x;
+			if (x > 0 && x + width > view)
+			{
+				x = 0;
+				y += 1.5f;
+			}
+			go.transform.localPosition = new Vector3(x + width / 2, y, 0);
+			x += width + 0.5f;
 		}
 		initialized = true;
+	}
+
+	/// <summary>
+	/// Keeps the palette along the bottom of the view.
+	/// </summary>
+	void KeepPaletteInView()
+	{
+		Vector3 corner = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
+		prefab_visualisations.transform.position = new Vector3(corner.x + 0.5f, corner.y + 1.5f, 0);
 	}
 
 	/// <summary>
@@ -122,6 +138,7 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 		TryInit();
 		if (!initialized)
 			return;
+		KeepPaletteInView();
 		Vector3 mouse = MouseWorld();
 		foreach (Transform piece in prefab_visualisations.transform)
 		{

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Places the chosen decoration where the mouse is and removes the one under it.
+/// Places the chosen decoration where the mouse is, once a choice, and removes the one under it.
 /// </summary>
 public class LevelDecorationEditorBehaviour : BaseEditorBehaviour
 {
@@ -30,7 +30,11 @@ public class LevelDecorationEditorBehaviour : BaseEditorBehaviour
 	{
 		if (!Input.GetMouseButtonDown(0) || chosen == null)
 			return;
+		// The palette piece is copied where the mouse is, then goes back to its place.
+		Vector3 place = chosen.transform.localPosition;
 		chosen.transform.position = position;
 		level.AddDecoration(chosen);
+		chosen.transform.localPosition = place;
+		chosen = null;
 	}
 }

@@ -24,9 +24,9 @@ public class LevelItemEditorBehaviour : BaseEditorBehaviour
 
 	protected override void Update()
 	{
-		base.Update();
 		if (ghost)
 			ghost.transform.position = MouseWorld();
+		base.Update();
 	}
 
 	protected override void OnPrefabMouse(GameObject prefab)

@@ -12,6 +12,16 @@ public class LevelObstacleEditorBehaviour : BaseEditorBehaviour
 		return "Obstacles";
 	}
 
+	/// <summary>
+	/// An anchor is a unit box at its place, whatever obstacle it holds.
+	/// </summary>
+	protected override Bounds GetObjectBounds(GameObject go)
+	{
+		if (go.GetComponent<ObstacleBehaviour>() == null)
+			return new Bounds(go.transform.position, Vector3.one);
+		return base.GetObjectBounds(go);
+	}
+
 	protected override void OnPrefabMouse(GameObject prefab)
 	{
 		if (Input.GetMouseButtonDown(0))

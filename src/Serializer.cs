@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using System.Xml;
 using System.Xml.Serialization;
 using UnityEngine;
 
@@ -11,10 +12,11 @@ public static class Serializer
 	private static string Write(object o)
 	{
 		XmlSerializer serializer = new XmlSerializer(o.GetType());
-		using (StringWriter writer = new StringWriter())
+		using (MemoryStream stream = new MemoryStream())
 		{
-			serializer.Serialize(writer, o);
-			return writer.ToString();
+			using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = new UTF8Encoding(false), Indent = true }))
+				serializer.Serialize(writer, o);
+			return Encoding.UTF8.GetString(stream.ToArray());
 		}
 	}
 
@@ -51,7 +53,7 @@ public static class Serializer
 	{
 		string file = Path.Combine(Platform.Instance.writePath, path + ".xml");
 		Directory.CreateDirectory(Path.GetDirectoryName(file));
-		File.WriteAllText(file, Write(o), Encoding.UTF8);
+		File.WriteAllText(file, Write(o));
 	}
 
 	/// <summary>
