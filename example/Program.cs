@@ -22,7 +22,7 @@ namespace Host
 			}
 			if (data == null)
 				data = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
-			Debug.output = line => { if (verbose || line.StartsWith("Warning") || line.StartsWith("Error")) Console.WriteLine("log: " + line); };
+			Debug.output = line => { if (verbose || line.StartsWith("Error")) Console.WriteLine("log: " + line); };
 			Game.Start(Path.GetFullPath(data));
 			TextReader input = file == null ? Console.In : new StreamReader(file);
 			string line;

@@ -31,9 +31,15 @@ namespace Host
 
 		static T Make<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
 
+		/// <summary>
+		/// The one skin every menu of every scene draws with.
+		/// </summary>
+		static readonly GUISkin skin = new GUISkin { name = "GameSkin" };
+
 		static T Presenter<T>(string name, bool enabled) where T : APresenter
 		{
 			T p = Make<T>(name);
+			if (p is AExclusiveMenuPresenter) (p as AExclusiveMenuPresenter).guiSkin = skin;
 			p.enabled = enabled;
 			Caption(p, 0);
 			return p;
@@ -77,7 +83,7 @@ namespace Host
 		static void Boot()
 		{
 			ProductionContext context = Make<ProductionContext>("ProductionContext");
-			context.guiSkin = new GUISkin { name = "GameSkin" };
+			context.guiSkin = skin;
 		}
 
 		static void Splash()
@@ -104,7 +110,7 @@ namespace Host
 			load.levelButtonPrototype.dimension = new Rect(0, 0, 1, 0.1f);
 			Presenter<CreditsMenu>("CreditsMenu", false);
 			Presenter<HelpMenu>("HelpMenu", false);
-			Presenter<Border>("Border", true);
+			Presenter<Border>("Border", true).skin = skin;
 		}
 
 		static void Story()

@@ -12,6 +12,7 @@ public class ScoreMultipliersEffect : AItemEffect
 		score = ScoreCounter.instance;
 		// Each increase is paired with one decrease in OnFinished or Sleep.
 		score.IncreaseMultiplier();
+		time = EFFECT_TIME;
 	}
 
 	public override void OnFinished ()
