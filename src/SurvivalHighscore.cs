@@ -14,10 +14,16 @@ public class SurvivalHighscore
 	public List<Entry> entries = new List<Entry>();
 
 	/// <summary>
-	/// Puts the entries in order, best first.
+	/// A table never played starts with the house's runs; the entries are put in order, best first.
 	/// </summary>
 	public void InitHighScore()
 	{
+		if (entries.Count == 0)
+		{
+			string[] names = { "Emily", "Miles", "Neechee", "Sabbath", "Mystery" };
+			for (int i = 0; i < names.Length; i++)
+				entries.Add(new Entry { playerName = names[i], score = (names.Length - i) * 2000 });
+		}
 		entries.Sort((a, b) => b.score.CompareTo(a.score));
 	}
 

@@ -372,6 +372,8 @@ namespace UnityEngine
 			finally { built = deferred; deferred = null; }
 			Application.loadedLevelName = name;
 			Application.loadedLevel = index;
+			// The load took its time: the new scene's first frame has a physics step due.
+			fixed_accumulator = Time.fixedDeltaTime;
 			foreach (GameObject g in objects.ToArray())
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray())
