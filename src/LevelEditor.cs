@@ -23,10 +23,13 @@ public class LevelEditor : MonoBehaviour
 
 	void Update()
 	{
-		// The height is the top of the ground below the editing position.
-		RaycastHit hit;
-		if (Physics.Raycast(new Vector3(level_x, 1000, 0), Vector3.down, out hit))
-			level_y = hit.point.y;
+		// The height is that of the slice under the editing position, between its anchors.
+		foreach (SliceBehaviour slice in LevelBehaviour.instance.slices)
+		{
+			Vector3 l = slice.Anchor_l.transform.position, r = slice.Anchor_r.transform.position;
+			if (level_x >= l.x && level_x <= r.x && r.x > l.x)
+				level_y = Mathf.Lerp(l.y, r.y, (level_x - l.x) / (r.x - l.x));
+		}
 		camera_target.transform.position = new Vector3(level_x, level_y, camera_target.transform.position.z);
 	}
 }

@@ -43,9 +43,29 @@ public sealed class Play
 
 	public string Screen() { return Game.Command("screen"); }
 
-	public List<string> Drawn() { return GUI.drawn.Select(d => d.text).ToList(); }
+	public List<string> Drawn() { return GUI.drawn.Select(d => d.text).Where(t => t.Length > 0).ToList(); }
 
 	public string Scene { get { return Application.loadedLevelName; } }
 
 	public void NoExceptions() { Assert.Empty(Engine.exceptions.Select(e => e.ToString())); }
+
+	public static GameObject Find(string prefix)
+	{
+		return Engine.Objects().FirstOrDefault(g => g.activeInHierarchy && g.name.StartsWith(prefix, StringComparison.Ordinal));
+	}
+
+	/// <summary>Clicks the world where the object is drawn (or where it is, when it draws nothing).</summary>
+	public void ClickOn(GameObject g, bool right = false)
+	{
+		Renderer r = g.GetComponentInChildren<Renderer>();
+		Vector3 p = r != null ? r.bounds.center : g.transform.position;
+		Game.ClickWorld(p.x, p.y, right);
+	}
+
+	/// <summary>Clicks the piece of the editor's palette with that name.</summary>
+	public void ClickPalette(string name)
+	{
+		Do("frames 60");
+		ClickOn(Engine.Objects().First(g => g.name == name && g.transform.parent != null && g.transform.parent.name == "Prefab Visualisations"));
+	}
 }
