@@ -116,6 +116,7 @@ namespace Host
 			Input.SetMouseButton(button, false);
 			Frames(1);
 			GUI.target = null;
+			Frames(1);
 		}
 
 		public static void Swipe(float dx)

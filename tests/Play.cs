@@ -51,7 +51,7 @@ public sealed class Play
 
 	public static GameObject Find(string prefix)
 	{
-		return Engine.Objects().FirstOrDefault(g => g.activeInHierarchy && g.name.StartsWith(prefix, StringComparison.Ordinal));
+		return Engine.Objects().FirstOrDefault(g => g.name.StartsWith(prefix, StringComparison.Ordinal));
 	}
 
 	/// <summary>Clicks the world where the object is drawn (or where it is, when it draws nothing).</summary>
