@@ -221,9 +221,9 @@ public class LevelResultMenu : AExclusiveMenuPresenter
 			Singleton<GlobalSettings>.Instance.SaveScore();
 			
 			
-			float percentComplete =  Singleton<GlobalSettings>.Instance.highscore.PercentPerfect(level);
 			if(Application.platform == RuntimePlatform.IPhonePlayer)
 			{
+				float percentComplete =  Singleton<GlobalSettings>.Instance.highscore.PercentPerfect(level);
 				// Achievement progress is reported on a 0–100 scale.
 				GameCenterHelper.Instance.on_achievement_earned("perfect_level", percentComplete*100.0f);
 			}
