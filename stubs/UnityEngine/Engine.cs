@@ -26,7 +26,9 @@ namespace UnityEngine
 		/// <summary>Destroys every object and clears the loop's state, as a new start of the player.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
+			// What a destruction makes (a singleton found again) goes too.
+			for (int pass = 0; pass < 10 && objects.Count > 0; pass++)
+				foreach (GameObject g in objects.ToArray()) DestroyNow(g);
 			objects.Clear();
 			coroutines.Clear();
 			doomed.Clear();

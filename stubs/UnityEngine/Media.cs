@@ -17,7 +17,7 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 	}
 
-	public class AudioClip : Object { public float length = 1; public bool isReadyToPlay = true; }
+	public class AudioClip : Object { public float length = 60; public bool isReadyToPlay = true; }
 	public static class AudioListener { public static bool pause; }
 	public class Font : Object { }
 	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
