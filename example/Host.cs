@@ -183,6 +183,13 @@ namespace Host
 			s.AppendLine("== screen: " + Application.loadedLevelName);
 			foreach (GUI.Drawn d in GUI.drawn)
 				if (d.text.Length > 0) s.AppendLine("  " + d);
+			MusicPlayerBehaviour music = UnityEngine.Object.FindObjectOfType(typeof(MusicPlayerBehaviour)) as MusicPlayerBehaviour;
+			if (music != null && music.audio.clip != null)
+			{
+				AudioSource effects = music.AudioSourceBlueprint.audio;
+				s.AppendLine(string.Format("  (sound: song '{0}' at {1:0.00}{2})", music.audio.clip.name, music.audio.volume,
+					effects.lastOneShot == null ? "" : string.Format(", last effect '{0}' at {1:0.00}", effects.lastOneShot.name, effects.lastOneShotVolume)));
+			}
 			return s.ToString();
 		}
 
