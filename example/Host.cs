@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -183,6 +184,18 @@ namespace Host
 			s.AppendLine("== screen: " + Application.loadedLevelName);
 			foreach (GUI.Drawn d in GUI.drawn)
 				if (d.text.Length > 0) s.AppendLine("  " + d);
+			LevelBehaviour level = LevelBehaviour.instance;
+			if (level != null && level.slices.Count > 0)
+			{
+				Func<Component, string> kind = c => c == null ? "?" : c.GetComponent<ResourcePathHolder>() == null ? c.name : c.GetComponent<ResourcePathHolder>().resource_path.Split('/').Last();
+				s.AppendLine("  (level '" + level.level_name + "': slices " + Runs(level.slices.Select(x => kind(x) + (x.obstacle != null ? "+" + kind(x.obstacle) : "")))
+					+ "; items " + string.Join(", ", level.items.Where(i => i != null && i.gameObject.activeSelf).Select(i => kind(i)))
+					+ "; decorations " + level.decorations.Count + ")");
+			}
+			ASkater skater = ASkater.instance;
+			if (skater != null && Player.instance != null && Player.instance.enabled && skater.Moves.Current != null)
+				s.AppendLine(string.Format("  (player at ({0:0.0}, {1:0.0}), move {2}, speed {3:0.0}, {4})", skater.transform.position.x, skater.transform.position.y,
+					(skater.Moves.Current as AMove).StateID, skater.Velocity.magnitude, skater.controllable ? "in control" : "not in control"));
 			MusicPlayerBehaviour music = UnityEngine.Object.FindObjectOfType(typeof(MusicPlayerBehaviour)) as MusicPlayerBehaviour;
 			if (music != null && music.audio.clip != null)
 			{
@@ -191,6 +204,24 @@ namespace Host
 					effects.lastOneShot == null ? "" : string.Format(", last effect '{0}' at {1:0.00}", effects.lastOneShot.name, effects.lastOneShotVolume)));
 			}
 			return s.ToString();
+		}
+
+		/// <summary>
+		/// The names in order, a run of one name as "name xN".
+		/// </summary>
+		static string Runs(IEnumerable<string> names)
+		{
+			List<string> result = new List<string>();
+			string last = null;
+			int n = 0;
+			foreach (string name in names.Concat(new string[] { null }))
+			{
+				if (name == last) { n++; continue; }
+				if (last != null) result.Add(n > 1 ? last + " x" + n : last);
+				last = name;
+				n = 1;
+			}
+			return string.Join(", ", result);
 		}
 
 		/// <summary>
