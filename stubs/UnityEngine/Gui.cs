@@ -73,7 +73,6 @@ namespace UnityEngine
 				if (s != null && string.Equals(s.name, name, StringComparison.OrdinalIgnoreCase)) return s;
 			return null;
 		}
-		public GUIStyle GetStyle(string name) { return FindStyle(name) ?? new GUIStyle { name = name }; }
 	}
 
 	public class Event
@@ -140,7 +139,6 @@ namespace UnityEngine
 		public static void Box(Rect r, string text, GUIStyle style) { Record("Box", r, text); }
 		public static void Box(Rect r, Texture image, GUIStyle style) { Record("Box", r, image == null ? string.Empty : image.name); }
 		public static void Box(Rect r, GUIContent content, GUIStyle style) { Record("Box", r, content.text); }
-		public static void DrawTexture(Rect r, Texture image) { Record("Texture", r, image == null ? string.Empty : image.name); }
 
 		/// <summary>True in the frame the mouse button is released over it.</summary>
 		public static bool Button(Rect r, string text) { return Button(r, text, GUIStyle.none); }

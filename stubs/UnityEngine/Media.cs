@@ -25,7 +25,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public class TextAsset : Object
@@ -43,7 +42,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Material m) { name = m.name; shader = m.shader; mainTexture = m.mainTexture; color = m.color; }
 		public void SetColor(string property, Color c) { colors[property] = c; }
-		public Color GetColor(string property) { Color c; return colors.TryGetValue(property, out c) ? c : Color.white; }
 	}
 
 	/// <summary>A blank mesh is a unit square in the xy plane around its origin.</summary>
@@ -75,7 +73,6 @@ namespace UnityEngine
 		public Bounds bounds { get { return Physics.WorldBounds(transform, new Bounds(Vector3.zero, Vector3.one)); } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class TextMesh : Component
 	{

@@ -56,13 +56,6 @@ namespace UnityEngine
 		internal override Bounds LocalBounds { get { return new Bounds(center, size); } }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2); } }
-	}
-
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;

@@ -153,7 +153,6 @@ namespace UnityEngine
 		}
 
 		static string Get(string key) { string v; return values.TryGetValue(key, out v) ? v : null; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void SetInt(string key, int v) { Set(key, v.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float v) { Set(key, v.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string v) { Set(key, v); }
