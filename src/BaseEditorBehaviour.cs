@@ -11,6 +11,7 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 	protected GameObject prefab_visualisations;
 	protected LevelBehaviour level;
 	protected GameObject selected_level_object;
+	protected GameObject chosen;
 
 	/// <summary>
 	/// "Slices", "Items", "Obstacles" or "Decorations".
@@ -159,8 +160,13 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 		OnNothingMouse(mouse);
 	}
 
+	/// <summary>
+	/// A left click on a palette piece chooses it.
+	/// </summary>
 	protected virtual void OnPrefabMouse(GameObject prefab)
 	{
+		if (Input.GetMouseButtonDown(0))
+			chosen = prefab;
 	}
 
 	protected virtual void OnLevelObjectMouse(GameObject level_object)

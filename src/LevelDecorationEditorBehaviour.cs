@@ -5,17 +5,9 @@ using UnityEngine;
 /// </summary>
 public class LevelDecorationEditorBehaviour : BaseEditorBehaviour
 {
-	GameObject chosen;
-
 	protected override string GetEditedObjectType()
 	{
 		return "Decorations";
-	}
-
-	protected override void OnPrefabMouse(GameObject prefab)
-	{
-		if (Input.GetMouseButtonDown(0))
-			chosen = prefab;
 	}
 
 	protected override void OnLevelObjectMouse(GameObject decoration)

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class LevelItemEditorBehaviour : BaseEditorBehaviour
 {
-	GameObject chosen;
 	GameObject ghost;
 
 	protected override string GetEditedObjectType()

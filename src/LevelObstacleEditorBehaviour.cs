@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class LevelObstacleEditorBehaviour : BaseEditorBehaviour
 {
-	GameObject chosen;
-
 	protected override string GetEditedObjectType()
 	{
 		return "Obstacles";
@@ -20,12 +18,6 @@ public class LevelObstacleEditorBehaviour : BaseEditorBehaviour
 		if (go.GetComponent<ObstacleBehaviour>() == null)
 			return new Bounds(go.transform.position, Vector3.one);
 		return base.GetObjectBounds(go);
-	}
-
-	protected override void OnPrefabMouse(GameObject prefab)
-	{
-		if (Input.GetMouseButtonDown(0))
-			chosen = prefab;
 	}
 
 	protected override void OnLevelObjectMouse(GameObject anchor)
