@@ -98,12 +98,20 @@ namespace Obdalio.GUI
 			Text = text;
 		}
 
+		/// <summary>
+		/// The text as shown, through StringModification.
+		/// </summary>
+		protected string Shown
+		{
+			get { return modText ?? Modified(text); }
+		}
+
 		public override void OnDraw()
 		{
 			if (texture != null)
 				UnityEngine.GUI.Label(ScreenRect(), texture, gui_style);
 			else
-				UnityEngine.GUI.Label(ScreenRect(), modText ?? Modified(text), gui_style);
+				UnityEngine.GUI.Label(ScreenRect(), Shown, gui_style);
 		}
 
 		public override AView Clone()
@@ -142,13 +150,8 @@ namespace Obdalio.GUI
 	/// disabled button draws in its disabled style and raises nothing.
 	/// </summary>
 	[Serializable]
-	public class Button : Element
+	public class Button : Label
 	{
-		[SerializeField][AView.Modify]
-		private string text = string.Empty;
-
-		private string modText;
-
 		public string disabledStyle = string.Empty;
 
 		public EventHandler Up;
@@ -164,18 +167,7 @@ namespace Obdalio.GUI
 
 		public Button(Button e) : base(e)
 		{
-			Text = e.text;
 			disabledStyle = e.disabledStyle;
-		}
-
-		public string Text
-		{
-			get { return text; }
-			set
-			{
-				text = value;
-				modText = Modified(value);
-			}
 		}
 
 		public bool Active
@@ -186,26 +178,24 @@ namespace Obdalio.GUI
 		public override void Init()
 		{
 			base.Init();
-			Text = text;
 			disabled_gui_style = SetupStyle(disabledStyle);
 		}
 
 		public override void OnDraw()
 		{
-			string shown = modText ?? Modified(text);
 			if (disabled)
 			{
 				active = false;
 				if (texture != null)
 					UnityEngine.GUI.Box(ScreenRect(), texture, disabled_gui_style);
 				else
-					UnityEngine.GUI.Box(ScreenRect(), shown, disabled_gui_style);
+					UnityEngine.GUI.Box(ScreenRect(), Shown, disabled_gui_style);
 				return;
 			}
 
 			bool held = texture != null
 				? UnityEngine.GUI.RepeatButton(ScreenRect(), texture, gui_style)
-				: UnityEngine.GUI.RepeatButton(ScreenRect(), shown, gui_style);
+				: UnityEngine.GUI.RepeatButton(ScreenRect(), Shown, gui_style);
 
 			if (held && !active)
 			{
