@@ -113,10 +113,7 @@ public abstract class BaseEditorBehaviour : MonoBehaviour
 			return new Bounds(go.transform.position, Vector3.one);
 		Bounds b = renderers[0].bounds;
 		foreach (Renderer r in renderers)
-		{
-			b.Encapsulate(r.bounds.min);
-			b.Encapsulate(r.bounds.max);
-		}
+			b.Encapsulate(r.bounds);
 		return b;
 	}
 

@@ -40,8 +40,11 @@ namespace Obdalio
 				types.Insert(0, t);
 			foreach (Type t in types)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (typeof(AView).IsAssignableFrom(f.FieldType) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(AView.ExcludeAttribute), true) && f.GetValue(owner) != null)
-						result.Add((AView)f.GetValue(owner));
+				{
+					AView view = f.GetValue(owner) as AView;
+					if (view != null && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(AView.ExcludeAttribute), true))
+						result.Add(view);
+				}
 			return result;
 		}
 

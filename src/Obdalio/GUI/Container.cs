@@ -12,6 +12,8 @@ namespace Obdalio.GUI
 	[Serializable]
 	public class Container : Element
 	{
+		private List<AView> children = new List<AView>();
+
 		public Container()
 		{
 		}
@@ -25,10 +27,14 @@ namespace Obdalio.GUI
 			get { return APresenter.ViewFields(this); }
 		}
 
+		/// <summary>
+		/// The children are taken once Init runs; a grid runs it again after its rows change.
+		/// </summary>
 		public override void Init()
 		{
 			base.Init();
-			foreach (AView child in Children)
+			children = new List<AView>(Children);
+			foreach (AView child in children)
 			{
 				child.Init();
 				child.Change += Relay;
@@ -52,7 +58,7 @@ namespace Obdalio.GUI
 
 		public override void OnDraw()
 		{
-			foreach (AView child in Children)
+			foreach (AView child in children)
 				child.Draw();
 		}
 
@@ -99,7 +105,7 @@ namespace Obdalio.GUI
 
 		protected override IEnumerable<AView> Children
 		{
-			get { return elements.ToArray(); }
+			get { return elements; }
 		}
 
 		public override void Init()

@@ -71,7 +71,10 @@ namespace Obdalio.GUI
 		[SerializeField][AView.Modify]
 		private string text = string.Empty;
 
-		private string modText;
+		/// <summary>
+		/// The text as shown, through StringModification.
+		/// </summary>
+		protected string modText;
 
 		public Label()
 		{
@@ -98,20 +101,12 @@ namespace Obdalio.GUI
 			Text = text;
 		}
 
-		/// <summary>
-		/// The text as shown, through StringModification.
-		/// </summary>
-		protected string Shown
-		{
-			get { return modText ?? Modified(text); }
-		}
-
 		public override void OnDraw()
 		{
 			if (texture != null)
 				UnityEngine.GUI.Label(ScreenRect(), texture, gui_style);
 			else
-				UnityEngine.GUI.Label(ScreenRect(), Shown, gui_style);
+				UnityEngine.GUI.Label(ScreenRect(), modText, gui_style);
 		}
 
 		public override AView Clone()
@@ -189,13 +184,13 @@ namespace Obdalio.GUI
 				if (texture != null)
 					UnityEngine.GUI.Box(ScreenRect(), texture, disabled_gui_style);
 				else
-					UnityEngine.GUI.Box(ScreenRect(), Shown, disabled_gui_style);
+					UnityEngine.GUI.Box(ScreenRect(), modText, disabled_gui_style);
 				return;
 			}
 
 			bool held = texture != null
 				? UnityEngine.GUI.RepeatButton(ScreenRect(), texture, gui_style)
-				: UnityEngine.GUI.RepeatButton(ScreenRect(), Shown, gui_style);
+				: UnityEngine.GUI.RepeatButton(ScreenRect(), modText, gui_style);
 
 			if (held && !active)
 			{
