@@ -82,8 +82,8 @@ public class EditorMenu : AExclusiveMenuPresenter
 	{
 		DestroyEditorComponents();
 		base.gameObject.AddComponent<LevelSliceEditorBehaviour>();
-		menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = false))));
-		menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = Color.white))));
+		menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = (menu.beachTab.disabled = false)))));
+		menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = (menu.beachTab.color = Color.white)))));
 	}
 
 	/// <summary>
@@ -154,22 +154,22 @@ public class EditorMenu : AExclusiveMenuPresenter
 		{
 			DestroyEditorComponents();
 			base.gameObject.AddComponent<LevelObstacleEditorBehaviour>();
-			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = true))));
-			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = new Color(0f, 0f, 0f, 0f)))));
+			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = (menu.beachTab.disabled = true)))));
+			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = (menu.beachTab.color = new Color(0f, 0f, 0f, 0f))))));
 		};
 		menu.decorationTab.Up += delegate
 		{
 			DestroyEditorComponents();
 			base.gameObject.AddComponent<LevelDecorationEditorBehaviour>();
-			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = true))));
-			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = new Color(0f, 0f, 0f, 0f)))));
+			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = (menu.beachTab.disabled = true)))));
+			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = (menu.beachTab.color = new Color(0f, 0f, 0f, 0f))))));
 		};
 		menu.itemsTab.Up += delegate
 		{
 			DestroyEditorComponents();
 			base.gameObject.AddComponent<LevelItemEditorBehaviour>();
-			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = true))));
-			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = new Color(0f, 0f, 0f, 0f)))));
+			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = (menu.beachTab.disabled = true)))));
+			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = (menu.beachTab.color = new Color(0f, 0f, 0f, 0f))))));
 		};
 		menu.concreteTab.Up += delegate
 		{

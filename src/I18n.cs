@@ -120,9 +120,7 @@ public class I18n: Singleton< I18n > {
 		{
 			Platform.Instance.Log("I18n: attempting to set language to: " + value);
 			
-			// language_ starts as the first SystemLanguage enum value, so setting to that value at
-			// first loads nothing.
-			if(value == language_) 
+			if(value == language_ && IsLanguageSupported(value)) 
 			{
 				return;
 			}

@@ -83,6 +83,7 @@ public class ItemBehaviour : MonoBehaviour {
                 
                 if(isActive){
                     activeEffect.OnRefreshEffect();
+                    activeEffect.enabled = false;
                 }else{
                     activeEffect.OnStart();
                     // Enabled after OnStart so the first Update sees the started state.

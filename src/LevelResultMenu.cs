@@ -221,7 +221,7 @@ public class LevelResultMenu : AExclusiveMenuPresenter
 			Singleton<GlobalSettings>.Instance.SaveScore();
 			
 			
-			if(Application.platform == RuntimePlatform.IPhonePlayer)
+			if(Application.platform == RuntimePlatform.IPhonePlayer && level.level_meta_data != null)
 			{
 				float percentComplete =  Singleton<GlobalSettings>.Instance.highscore.PercentPerfect(level);
 				// Achievement progress is reported on a 0–100 scale.
@@ -236,6 +236,7 @@ public class LevelResultMenu : AExclusiveMenuPresenter
 			newBoardContainer.newBoardBG.style = style;
 			newBoardContainer.newBoardBG.reload_styles();
 			SetNewBoardTagVisible(true);
+			ShowBoardUnlocked = false;
 			float percentComplete = Singleton<GlobalSettings>.Instance.percentBoardsCaptured();
 			if(Application.platform == RuntimePlatform.IPhonePlayer)
 			{

@@ -77,6 +77,7 @@ public class EditorTests
 		LevelBehaviour level = LevelBehaviour.instance;
 		play.ClickPalette("Slice_01_flat");
 		play.Do("click obstaclesTab");
+		Assert.DoesNotContain("beachTab", play.Drawn());
 		play.ClickPalette("Oil");
 		Vector3 anchor = level.slices[1].Anchor_obstacle.transform.position;
 		Game(anchor, false);

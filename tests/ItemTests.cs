@@ -31,10 +31,10 @@ public class ItemTests
 		Assert.Equal(0.5f, Time.timeScale);
 		ItemBehaviour item = Play.Find("BulletTime").GetComponent<ItemBehaviour>();
 		item.Respawn(true);
-		play.Do("enter BulletTime");
-		play.Do("seconds 2");
+		play.Do("exit BulletTime", "enter BulletTime");
+		play.Do("seconds 9.5");
 		Assert.Equal(0.5f, Time.timeScale);
-		play.Do("seconds 6");
+		play.Do("seconds 0.6");
 		Assert.Equal(1, Time.timeScale);
 
 		play.Do("enter FastForward");

@@ -11,7 +11,7 @@ public class LanguageTests
 		var play = new Play(language: SystemLanguage.German);
 		play.Do("click levelEditorButton", "click newLevelButton", "type ", "click okButton");
 		Assert.Contains("Gib deinem Level einen Namen!", play.Drawn());
-		play = new Play(language: SystemLanguage.Japanese);
+		play = new Play(language: SystemLanguage.Afrikaans);
 		Assert.Equal(SystemLanguage.English, I18n.Instance.language);
 		play.Do("click levelEditorButton", "click newLevelButton", "type ", "click okButton");
 		Assert.Contains("Enter a name for your level!", play.Drawn());

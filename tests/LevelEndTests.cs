@@ -56,6 +56,9 @@ public class LevelEndTests
 		play.Do("enter Skateboard", "enter LevelEnd", "seconds 25");
 		Assert.Contains("New board!", play.Drawn());
 		Assert.True(GlobalSettings.Instance.IsBoardUnlocked(1));
+		play.Do("click restartButton", "exit LevelEnd", "enter LevelEnd", "seconds 25");
+		Assert.Contains("okButton", play.Drawn());
+		Assert.DoesNotContain("New board!", play.Drawn());
 	}
 
 	[Fact]

@@ -32,7 +32,8 @@ public class PlatformTests
 		play.Do("click optionsButton", "seconds 2");
 		Assert.DoesNotContain("leaderboardsButton", play.Drawn());
 		Assert.DoesNotContain("achievementsButton", play.Drawn());
-		Assert.False(GameCenterBinding.isPlayerAuthenticated());
+		play.Do("route /level/custom/custom/Skatepark", "seconds 4.5", "contact Slice_01", "enter LevelEnd", "seconds 25");
+		Assert.Contains("okButton", play.Drawn());
 		play.NoExceptions();
 	}
 
