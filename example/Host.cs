@@ -197,10 +197,10 @@ namespace Host
 				s.AppendLine(string.Format("  (player at ({0:0.0}, {1:0.0}), move {2}, speed {3:0.0}, {4})", skater.transform.position.x, skater.transform.position.y,
 					(skater.Moves.Current as AMove).StateID, skater.Velocity.magnitude, skater.controllable ? "in control" : "not in control"));
 			MusicPlayerBehaviour music = UnityEngine.Object.FindObjectOfType(typeof(MusicPlayerBehaviour)) as MusicPlayerBehaviour;
-			if (music != null && music.audio.clip != null)
+			if (music != null)
 			{
 				AudioSource effects = music.AudioSourceBlueprint.audio;
-				s.AppendLine(string.Format("  (sound: song '{0}' at {1:0.00}{2})", music.audio.clip.name, music.audio.volume,
+				s.AppendLine(string.Format("  (sound: {0}{1})", music.audio.isPlaying ? string.Format("song '{0}' at {1:0.00}", music.audio.clip.name, music.audio.volume) : "no song",
 					effects.lastOneShot == null ? "" : string.Format(", last effect '{0}' at {1:0.00}", effects.lastOneShot.name, effects.lastOneShotVolume)));
 			}
 			return s.ToString();

@@ -239,14 +239,14 @@ namespace Host
 			GameObject selector = new GameObject("BoardSelector");
 			selector.AddComponent<BoardSelectorBehaviour>().skateboard_disabled_texture = new Texture2D { name = "BoardLocked" };
 			Caption(selector.AddComponent<BoardSelectorGUI>(), 0);
-			Presenter<GarageMenu>("GarageMenu", true);
+			Presenter<GarageMenu>("GarageMenu", true).menu.chooseBoard.Text = "Choose your board";
 		}
 
 		static void Outro()
 		{
 			Make<OutroSceneContext>("OutroSceneContext");
 			MainCamera();
-			Presenter<OutroMenu>("OutroMenu", true);
+			Presenter<OutroMenu>("OutroMenu", true).menu.message.Text = "You have skated every city!";
 		}
 	}
 }

@@ -5,7 +5,7 @@ using Xunit;
 public class SceneTests
 {
 	[Fact]
-	public void Survival_runs_on_snippets_counts_down_thirty_seconds_and_ends_when_the_respawns_run_out()
+	public void Survival_starts_on_the_snippets_scores_counts_down_thirty_seconds_and_ends()
 	{
 		var play = new Play();
 		play.Do("route /level/survival");
@@ -17,7 +17,10 @@ public class SceneTests
 		Assert.True(TimerBehaviour.instance.IsBackwards());
 		Assert.Contains("00:29", play.Drawn());
 		Assert.DoesNotContain("restartLevelButton", play.Drawn());
-		play.Do("seconds 26");
+		Assert.InRange(Player.instance.transform.position.y, -0.5f, 3);
+		play.Do("contact Snippet", "hold Accelerate 1", "press jumpButton", "uncontact Snippet", "seconds 1", "contact Snippet", "frames 30");
+		Assert.Equal(10, ScoreCounter.instance.Score);
+		play.Do("seconds 23.4");
 		Assert.Contains("3s left", play.Drawn());
 		play.Do("seconds 5");
 		Assert.Contains("learn to play!!!", play.Drawn());
