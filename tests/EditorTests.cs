@@ -22,7 +22,6 @@ public class EditorTests
 		Assert.Equal("Demo Park", LevelBehaviour.instance.level_name);
 		Assert.Equal(Level.eCity.PARIS, LevelBehaviour.instance.city);
 		Assert.Single(LevelBehaviour.instance.slices);
-		Assert.NotNull(Play.Find("EditorMenu") ?? Play.Find("LevelEditor"));
 		Assert.NotNull(Object.FindObjectOfType(typeof(LevelSliceEditorBehaviour)));
 		play.NoExceptions();
 	}

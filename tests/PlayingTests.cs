@@ -66,17 +66,15 @@ public class PlayingTests
 	public void A_crash_or_a_fall_respawns_at_the_last_checkpoint_with_its_score()
 	{
 		var play = Level();
-		play.Do("enter Letter_M", "enter Letter_E", "enter Letter_O", "enter Letter_W", "frames 2");
-		Assert.Equal(2500, ScoreCounter.instance.Score);
-		play.Do("enter Checkpoint");
+		play.Do("enter ExtraPoints", "enter Checkpoint");
 		Assert.Equal(46, Player.instance.lastRespawnPoint.x);
-		play.Do("enter ExtraPoints");
-		Assert.Equal(2600, ScoreCounter.instance.Score);
+		play.Do("hold Accelerate 1", "press jumpButton", "uncontact Slice_01", "seconds 1", "contact Slice_01", "frames 30");
+		Assert.Equal(110, ScoreCounter.instance.Score);
 		play.Do("contact Crash");
 		Assert.Equal("crash", Move);
 		play.Do("seconds 2.1");
 		Assert.Equal(new Vector2(46, 2), (Vector2)Player.instance.transform.position);
-		Assert.Equal(2500, ScoreCounter.instance.Score);
+		Assert.Equal(100, ScoreCounter.instance.Score);
 		play.Do("enter Pit");
 		Assert.Equal("fall", Move);
 		play.Do("seconds 2.1");

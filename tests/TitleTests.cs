@@ -12,7 +12,9 @@ public class TitleTests
 		Assert.Equal(new[] { "newLevelButton", "loadLevelButton", "playLevelButton", "backButton" }, play.Drawn().Take(4));
 		play.Do("click backButton");
 		Assert.Contains("continueButton", play.Drawn());
-		play.Do("click optionsButton", "seconds 2");
+		play.Do("click optionsButton");
+		Assert.DoesNotContain("Sound", play.Drawn());
+		play.Do("seconds 1.5");
 		Assert.Contains("Sound", play.Drawn());
 		play.Do("click okButton");
 		Assert.Contains("continueButton", play.Drawn());
@@ -52,17 +54,5 @@ public class TitleTests
 		Assert.True(GlobalSettings.Instance.disable_all_sound);
 		play.Do("click moreButton 2");
 		Assert.False(GlobalSettings.Instance.disable_all_sound);
-	}
-
-	[Fact]
-	public void The_options_menu_fades_in_after_a_second()
-	{
-		var play = new Play();
-		play.Do("click optionsButton");
-		Assert.DoesNotContain("Sound", play.Drawn());
-		play.Do("seconds 1.5");
-		Assert.Contains("Sound", play.Drawn());
-		play.Do("click okButton");
-		Assert.Contains("continueButton", play.Drawn());
 	}
 }

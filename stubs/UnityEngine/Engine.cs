@@ -108,7 +108,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends a message to every behaviour of the object that has the method.</summary>
-		public static void Send(GameObject g, string name, params object[] args)
+		internal static void Send(GameObject g, string name, params object[] args)
 		{
 			if (g == null || !g.activeInHierarchy) return;
 			foreach (Component c in g.components.ToArray())
@@ -265,7 +265,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner) { foreach (Coroutine c in coroutines.Where(x => x.owner == owner)) c.done = true; }
 
 		static void Step(Coroutine c)
 		{
@@ -373,9 +372,9 @@ namespace UnityEngine
 			try { Scenes[index].Value(); }
 			finally { built = deferred; deferred = null; }
 			Application.loadedLevelName = name;
-			Application.loadedLevel = index;
 			// The load took its time: the new scene's first frame has a physics step due.
 			fixed_accumulator = Time.fixedDeltaTime;
+			// Sent before the new scene wakes: the routes' callbacks set what its scripts read in Awake (LevelSceneController sets LevelBehaviour.level_name, read from Player.Awake).
 			foreach (GameObject g in objects.ToArray())
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray())
@@ -396,6 +395,5 @@ namespace UnityEngine
 	public sealed class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
-		public float progress { get { return isDone ? 1 : 0; } }
 	}
 }

@@ -10,26 +10,22 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.black;
 	}
 
 	[Serializable]
 	public class GUIStyle
 	{
 		public string name = string.Empty;
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(),
-			onNormal = new GUIStyleState(), focused = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState();
 		public Font font;
 		public int fontSize;
 		public float fixedWidth, fixedHeight;
-		public bool wordWrap;
 
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other)
 		{
-			name = other.name; normal = other.normal; hover = other.hover; active = other.active; onNormal = other.onNormal;
-			focused = other.focused; font = other.font; fontSize = other.fontSize; fixedWidth = other.fixedWidth;
-			fixedHeight = other.fixedHeight; wordWrap = other.wordWrap;
+			name = other.name; normal = other.normal; font = other.font; fontSize = other.fontSize; fixedWidth = other.fixedWidth;
+			fixedHeight = other.fixedHeight;
 		}
 
 		/// <summary>About the size of the text at an average glyph size.</summary>
@@ -110,12 +106,11 @@ namespace UnityEngine
 		public static Drawn target;
 
 		public static GUISkin skin;
-		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+		public static Color color = Color.white, backgroundColor = Color.white;
 		public static int depth;
-		public static bool enabled = true;
 
 		internal static void Reset() { target = null; frame = new List<Drawn>(); drawn = new List<Drawn>(); offsets.Clear(); offset = Vector2.zero; typed = null; skin = null; }
-		internal static void BeginFrame() { frame = new List<Drawn>(); offsets.Clear(); offset = Vector2.zero; color = Color.white; depth = 0; enabled = true; }
+		internal static void BeginFrame() { frame = new List<Drawn>(); offsets.Clear(); offset = Vector2.zero; color = Color.white; depth = 0; }
 		internal static void EndFrame() { drawn = frame; }
 
 		static Rect Place(Rect r) { return new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height); }
@@ -128,7 +123,7 @@ namespace UnityEngine
 		}
 		static bool Over(Drawn d)
 		{
-			return enabled && color.a > 0 && d.rect.Contains(Event.current.mousePosition) && (target == null || target.Same(d));
+			return color.a > 0 && d.rect.Contains(Event.current.mousePosition) && (target == null || target.Same(d));
 		}
 
 		public static void Label(Rect r, string text) { Record("Label", r, text); }

@@ -62,7 +62,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material[] sharedMaterials = { new Material() };
 		Material[] instances;
-		public Material sharedMaterial { get { return sharedMaterials[0]; } set { sharedMaterials = new[] { value }; instances = null; } }
 		/// <summary>The renderer's own copies of its materials, made on first use.</summary>
 		public Material[] materials
 		{
@@ -184,7 +183,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
@@ -198,11 +197,10 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public bool orthographic, isOrthoGraphic;
-		public float orthographicSize = 5, fieldOfView = 60, depth, nearClipPlane = 0.3f, farClipPlane = 1000;
+		public float orthographicSize = 5, depth;
 		public Color backgroundColor;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public int cullingMask = -1;
 
 		public static Camera main
 		{
@@ -228,7 +226,5 @@ namespace UnityEngine
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
 			return new Vector3((l.x / half_width + 1) / 2 * Screen.width, (l.y / half_height + 1) / 2 * Screen.height, l.z);
 		}
-
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), transform.forward); }
 	}
 }

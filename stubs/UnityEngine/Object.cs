@@ -29,7 +29,6 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static void Destroy(Object o) { Engine.Destroy(o, false); }
-		public static void Destroy(Object o, float t) { Engine.Destroy(o, false); }
 		public static void DestroyObject(Object o) { Engine.Destroy(o, false); }
 		public static void DestroyImmediate(Object o) { Engine.Destroy(o, true); }
 		public static void DontDestroyOnLoad(Object o)
@@ -191,10 +190,8 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string method) { return StartCoroutine((IEnumerator)Engine.Call(this, method)); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -227,7 +224,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return local_position; } set { local_position = value; } }
 		public Quaternion localRotation { get { return local_rotation; } set { local_rotation = value; } }
 		public Vector3 localScale { get { return local_scale; } set { local_scale = value; } }
-		public Vector3 localEulerAngles { get { return local_rotation.eulerAngles; } set { local_rotation = Quaternion.Euler(value); } }
 
 		public Matrix4x4 localToWorldMatrix
 		{

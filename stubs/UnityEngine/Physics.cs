@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity, centerOfMass;
 		public bool useGravity = true, isKinematic;
-		public float mass = 1, drag, angularDrag = 0.05f;
+		public float mass = 1, drag;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
@@ -58,12 +58,11 @@ namespace UnityEngine
 
 	public class MeshCollider : Collider
 	{
-		public Mesh sharedMesh;
 	}
 
 	public class WheelCollider : Collider
 	{
-		public float radius = 0.5f, suspensionDistance = 0.1f, brakeTorque, motorTorque;
+		public float brakeTorque;
 		/// <summary>Grounded while its body has a reported contact.</summary>
 		public bool isGrounded { get { Rigidbody r = attachedRigidbody; return r != null && Physics.Touching(r); } }
 	}
@@ -78,7 +77,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
@@ -125,10 +123,8 @@ namespace UnityEngine
 		static Collision Make(Collider self, Collider other)
 		{
 			Vector3 p = other.bounds.center;
-			Rigidbody a = self.attachedRigidbody, b = other.attachedRigidbody;
 			return new Collision {
 				collider = other,
-				relativeVelocity = (a == null ? Vector3.zero : a.velocity) - (b == null ? Vector3.zero : b.velocity),
 				contacts = new[] { new ContactPoint { point = p, normal = Vector3.up, thisCollider = self, otherCollider = other } } };
 		}
 

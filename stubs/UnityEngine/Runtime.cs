@@ -12,7 +12,7 @@ namespace UnityEngine
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, LeftArrow = 276, RightArrow = 275, UpArrow = 273, DownArrow = 274 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Time
 	{
@@ -38,15 +38,14 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Resolution { public int width, height, refreshRate; }
+	public struct Resolution { public int width, height; }
 
 	public static class Screen
 	{
 		public static int width = 1024, height = 768;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static bool fullScreen;
-		public static Resolution[] resolutions { get { return new[] { new Resolution { width = width, height = height, refreshRate = 60 } }; } }
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		public static Resolution[] resolutions { get { return new[] { new Resolution { width = width, height = height } }; } }
+		public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
 	}
 
 	public static class Application
@@ -57,19 +56,17 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		public static int targetFrameRate = -1;
 		public static string loadedLevelName = string.Empty;
-		public static int loadedLevel;
 		/// <summary>Stand-in only: what Quit and OpenURL were asked for, in order.</summary>
 		public static readonly List<string> requests = new List<string>();
 		public static bool isPlaying { get { return true; } }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestScene(name); }
 		public static void Quit() { requests.Add("Quit"); Console.WriteLine("[Application.Quit]"); }
 		public static void OpenURL(string url) { requests.Add("OpenURL " + url); Console.WriteLine("[Application.OpenURL] " + url); }
-		internal static void Reset() { loadedLevelName = string.Empty; loadedLevel = 0; requests.Clear(); }
+		internal static void Reset() { loadedLevelName = string.Empty; requests.Clear(); }
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
