@@ -265,7 +265,6 @@ namespace UnityEngine
 			return c;
 		}
 
-
 		static void Step(Coroutine c)
 		{
 			while (c.stack.Count > 0)
