@@ -225,7 +225,8 @@ public abstract class ASkater : MonoBehaviour
 
   void OnDestroy()
   {
-    instance = null;
+    if (instance == this)
+      instance = null;
   }
 
   public virtual void Update()

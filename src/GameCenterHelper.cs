@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class GameCenterHelper: UnitySingleton< GameCenterHelper >
 {
 	private List<GameCenterAchievement> achievements = new List<GameCenterAchievement>();
-	private List<GameCenterAchievementMetadata> achievementMetadata;
+	private List<GameCenterAchievementMetadata> achievementMetadata = new List<GameCenterAchievementMetadata>();
 	
 	public void initialize()
 	{
@@ -68,8 +68,8 @@ public class GameCenterHelper: UnitySingleton< GameCenterHelper >
 		}
 		
 		GameCenterAchievement achievement = achievements.Find(x => x.identifier == id);
-		// achievementMetadata stays null until its load event fires, so this Find depends on that
-		// event having arrived.
+		// achievementMetadata stays empty until its load event fires, so before that no entry is
+		// found.
 		GameCenterAchievementMetadata achievement_meta = achievementMetadata.Find(x => x.identifier == id);
 		
 		float prev_percent = 0.0f;
@@ -106,7 +106,10 @@ public class GameCenterHelper: UnitySingleton< GameCenterHelper >
 
 		Platform.Instance.Log("showing message box ...");
 		
-		if(percent == 100)
+		// Without metadata there is no description to show.
+		if(achievement_meta == null)
+			Platform.Instance.Log("no description for '"+id+"'");
+		else if(percent == 100)
 		{
 			iPhoneHelper.MessageBox(
 				"Achievements".Localize(),

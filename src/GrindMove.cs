@@ -30,8 +30,7 @@ public class GrindMove : AEffectMove
 		{
 			skater.Crash();
 		}
-		// Adds the total fixed time, not the step length, so grind_time grows with every call.
-		this.grind_time += Time.fixedTime;
+		this.grind_time += Time.fixedDeltaTime;
 	}
 
 	public override bool PermitsTransitionTo(ref ASkater skater, IMFSMState<ASkater> target)

@@ -312,9 +312,9 @@ public class LevelBehaviour : SnippetBehaviour
 		}
 		foreach (string filename in Directory.GetFiles(root, "*.xml")) {
 			var name = Path.GetDirectoryName(filename) + "/" + Path.GetFileNameWithoutExtension(filename);
-			// The prefix is stripped only when the path text matches GetLevelDirectory() exactly,
-			// including its separator style.
-			res.Add(name.Replace(GetLevelDirectory(), string.Empty));
+			// Both sides use forward slashes, so the prefix is stripped whichever separators the
+			// platform gives back.
+			res.Add(name.Replace("\\", "/").Replace(GetLevelDirectory().Replace("\\", "/"), string.Empty));
 		}
 		return res;
 	}

@@ -311,7 +311,8 @@ public class LevelResultMenu : AExclusiveMenuPresenter
 		if(Application.platform == RuntimePlatform.IPhonePlayer && GameCenterBinding.isGameCenterAvailable() && GameCenterBinding.isPlayerAuthenticated() && new_high_score)
 			post_on_game_center(level);
 		
-		menu.post_on_game_center.Up += (object sender, System.EventArgs e) => {
+		// Set, not added, so a menu shown again keeps one handler.
+		menu.post_on_game_center.Up = (object sender, System.EventArgs e) => {
 			// the moment should be recorded when the button was pressed
 			menu.okButton.Hidden = true;
 			// Kept in a field so the login callback knows which level to post.

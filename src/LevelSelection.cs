@@ -117,6 +117,10 @@ public class LevelSelection : APresenter {
 			e.bestTime.disabled = true;
 			e.bestScore.disabled = true;
 		}
+    // Before Show has set a chapter there is nothing to unlock.
+    if(currentChapter == null) {
+      return;
+    }
     
 		int unlock_level = Singleton<GlobalSettings>.Instance.GetMinorLevelNumber(Singleton<GlobalSettings>.Instance.campaign_levelprogress);
 		int chapter_nr = Singleton<GlobalSettings>.Instance.GetMajorLevelNumber(Singleton<GlobalSettings>.Instance.campaign_levelprogress);

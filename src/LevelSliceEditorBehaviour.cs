@@ -33,10 +33,10 @@ public class LevelSliceEditorBehaviour : BaseEditorBehaviour
 		public SliceInfo(string name, float lx, float ly, float rx, float ry)
 		{
 			this.name = name;
-			this.lx = (int)(lx * 100);
-			this.ly = (int)(ly * 100);
-			this.rx = (int)(rx * 100);
-			this.ry = (int)(ry * 100);
+			this.lx = Mathf.RoundToInt(lx * 100);
+			this.ly = Mathf.RoundToInt(ly * 100);
+			this.rx = Mathf.RoundToInt(rx * 100);
+			this.ry = Mathf.RoundToInt(ry * 100);
 		}
 	}
 

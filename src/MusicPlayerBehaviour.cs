@@ -92,8 +92,7 @@ public class MusicPlayerBehaviour : MonoBehaviour {
 	{
 		if(tracks.Length > 0) {
 			AudioClip audio_clip = null;
-			// The modulo keeps an out-of-range CurrentSong valid here, but JukeBox indexes
-			// tracks[current_song] directly.
+			// The modulo keeps an out-of-range CurrentSong valid, here and in JukeBox.
 			audio_clip = tracks[current_song % tracks.Length];
 			Platform.Instance.Log("Starting song '"+audio_clip.name+"' is ready:"+audio_clip.isReadyToPlay);
 			
@@ -115,12 +114,12 @@ public class MusicPlayerBehaviour : MonoBehaviour {
 			StartSong();
 			float t = 0;
 			// Polls every 0.5 s; a change to CurrentSong breaks out early to start the fade.
-			while(t < audio.clip.length && audio.clip == tracks[current_song] ) {
+			while(t < audio.clip.length && audio.clip == tracks[current_song % tracks.Length] ) {
 				yield return new WaitForSeconds(0.5f);
 				t += 0.5f;
 			}
 			
-			if(audio.clip != tracks[current_song])
+			if(audio.clip != tracks[current_song % tracks.Length])
 			{
 				Platform.Instance.Log(">> Music Fade Out!!!");
 				fading = true;

@@ -243,10 +243,11 @@ public class Player : MonoBehaviour
 	{
 		RigidSkater playerController = gameObject.GetComponent( typeof( RigidSkater ) ) as RigidSkater;
 		// The skater is put into idle before it is made controllable again.
-		playerController.Moves.ChangeTo( "idle" );
-
 		if( playerController != null )
+		{
+			playerController.Moves.ChangeTo( "idle" );
 			playerController.controllable = true;
+		}
 
 		PlayerInputButtons but = gameObject.GetComponentInChildren<PlayerInputButtons>();
 		if( but != null )
@@ -505,7 +506,7 @@ public class Player : MonoBehaviour
 
 		if( !level.IsInSurvivalMode() )
 		{
-			int max = skater.Moves.winMoves.list.Count - 1;
+			int max = skater.Moves.winMoves.list.Count;
 			int index = UnityEngine.Random.Range( 0, max );
 
 			AMove select = skater.Moves.winMoves.list[index];

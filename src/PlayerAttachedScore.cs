@@ -66,9 +66,8 @@ public class PlayerAttachedScore : SimpleScore
         if (addScore)
         {
             gameObject.renderer.materials[0].color = new Color(1.0f, 0.9f, 0.8f, 1.0f);
-            // Start has already added initialScoreValue + 0 once, so the initial value is counted
-            // twice for a kept score.
-            IncreaseGlobalScore(initialScoreValue + scoreValue);
+            // Start has already added initialScoreValue once, so a kept score adds its points.
+            IncreaseGlobalScore(scoreValue);
         }
         else
             gameObject.renderer.materials[0].color = new Color(0.75f, 0.15f, 0.0f, 1.0f);

@@ -22,7 +22,6 @@ public class SkaterFSM : AMFSM<ASkater, AMove>
         base.Init(skater, null);
         AddStates<IdleMove>(idleMoves.Ordered);
         AddStates<RollingMove>(rollingMoves.Ordered);
-        AddStates<RollingMove>(rollingMoves.Ordered);
         AddStates<AccelerationMove>(accelerationMoves.Ordered);
         AddStates<JumpMove>(jumpMoves.Ordered);
         AddStates<GrindMove>(grindMoves.Ordered);

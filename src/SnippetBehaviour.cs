@@ -55,17 +55,17 @@ public class SnippetBehaviour : SliceBehaviour
 
             Shuffle_.Assert(slice_behaviour != null, "slice does not have no slice behaviour" + s.mesh);
 
+            // Outside play mode Awake does not run on instantiated prefabs, so anchors are looked
+            // up here, before mirroring swaps them.
+            if (!Application.isPlaying)
+                slice_behaviour.Init();
+
             slice_behaviour.mirrored = s.mirrored;
             if(override_theme == null)
                 slice_behaviour.theme = s.theme;
             else
                 slice_behaviour.theme = override_theme;
 
-
-            // Outside play mode Awake does not run on instantiated prefabs, so anchors are looked
-            // up here.
-            if (!Application.isPlaying)
-                slice_behaviour.Init();
 
             slices.Add(slice_behaviour);
 

@@ -27,8 +27,8 @@ public class TeleporterItemBehaviour : ItemBehaviour {
 		int brother_index = level.items.FindIndex(x => x == this);
 		Shuffle_.Assert(brother_index >= 0, "failed to lookup item");
 		
-		TeleporterTargetItemBehaviour teleporter_target = 
-			level.items[brother_index + 1] as TeleporterTargetItemBehaviour;
+		TeleporterTargetItemBehaviour teleporter_target = brother_index + 1 < level.items.Count ?
+			level.items[brother_index + 1] as TeleporterTargetItemBehaviour : null;
 			
 		Shuffle_.Assert(teleporter_target != null, "failed to lookup teleporter target.");
 		

@@ -50,14 +50,13 @@ public class TitleMenuOptions : AExclusiveMenuPresenter {
 		});
 		
 		// Game Center buttons show on iPhone only if the service is available, and are always
-		// hidden on Android and in the Windows editor.
+		// hidden elsewhere.
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
 			menu.leaderboardsButton.Hidden = 				   
 				menu.leaderboardsIcon.Hidden = 
 				menu.achievementsIcon.Hidden =
 				menu.achievementsButton.Hidden = !GameCenterBinding.isGameCenterAvailable ();
-		} else if (Application.platform == RuntimePlatform.Android ||
-			Application.platform == RuntimePlatform.WindowsEditor) {
+		} else {
 			menu.leaderboardsButton.Hidden = 				   
 				menu.leaderboardsIcon.Hidden = 
 				menu.achievementsIcon.Hidden =

@@ -6,7 +6,7 @@ public class MusicTests
 	static AudioSource Music() { return MusicPlayerBehaviour.instance.audio; }
 
 	[Fact]
-	public void Each_scene_and_city_has_its_song_and_a_change_fades_the_old_one_out()
+	public void Each_scene_and_city_has_its_song_a_change_fades_the_old_one_out_and_songs_past_the_last_wrap_around()
 	{
 		var play = new Play();
 		play.Do("seconds 0.2");
@@ -21,6 +21,10 @@ public class MusicTests
 		Assert.Equal("New York", Music().clip.name);
 		play.Do("seconds 0.5");
 		Assert.Equal(GlobalSettings.Instance.music_volume, Music().volume, 3);
+		MusicPlayerBehaviour.instance.CurrentSong = MusicPlayerBehaviour.instance.tracks.Length;
+		play.Do("seconds 3");
+		Assert.Equal("Title Theme", Music().clip.name);
+		play.NoExceptions();
 	}
 
 	[Fact]

@@ -58,11 +58,16 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void The_level_list_shows_best_score_and_time()
+	public void The_level_list_shows_best_score_and_time_also_after_a_start_with_no_chapter()
 	{
 		var play = WithProgress("0.0");
 		GlobalSettings.Instance.highscore.SetScore("story/NEW_YORK/broadway", 4321);
 		GlobalSettings.Instance.highscore.SetTime("story/NEW_YORK/broadway", 75);
+		LevelSelection selection = Object.FindObjectOfType(typeof(LevelSelection)) as LevelSelection;
+		selection.enabled = true;
+		play.Do("frames 2");
+		play.NoExceptions();
+		selection.enabled = false;
 		play.Do("click buttonUSA");
 		Assert.Equal(new[] { "Broadway", "01:15", "4321", "Central Park", "00:00", "0" }, play.Drawn().SkipWhile(t => t != "Broadway").Take(6));
 	}

@@ -53,7 +53,7 @@ namespace Obdalio.GUI
 				case Direction.HORIZONTAL:
 				default:
 					nv = UnityEngine.GUI.HorizontalSlider(ScreenUtil.Transform(ref dimension),
-											 val, max, min,
+											 val, min, max,
 											 (GUIStyle)((!disabled ? string.Empty : disabledStylePrefix) + "horizontal" + style),
 											 (GUIStyle)((!disabled ? string.Empty : disabledStylePrefix) + "horizontal" + thumbstyle));
 					break;

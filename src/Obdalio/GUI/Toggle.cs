@@ -21,10 +21,9 @@ namespace Obdalio.GUI
 			
 		}
 
-		public Toggle(Toggle e)
+		public Toggle(Toggle e) : base(e)
 		{
-			// Goes through the Text setter so the modified display text is also built; this
-			// constructor skips the base copy constructor.
+			// Goes through the Text setter so the modified display text is also built.
 			Text = text = e.text;
 			val = e.val;
 			style = e.style;

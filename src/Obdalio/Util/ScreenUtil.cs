@@ -97,11 +97,11 @@ namespace Obdalio.Util
 		
 		public static Vector2 Transform(ref Vector2 vec)
 		{
-			// Unlike the Rect overload, this needs the options to equal useAsRatio exactly, so
-			// setting noStack disables conversion entirely.
-			if(transformOptions == TransformOptions.useAsRatio)
+			// As in the Rect overload, noStack only skips the stack.
+			if((transformOptions & TransformOptions.useAsRatio) != TransformOptions.none)
 			{
-				if (ratioStack.Count > 0)
+				if ((transformOptions & TransformOptions.noStack) == TransformOptions.none
+					&& ratioStack.Count > 0)
 				{
 					Vector2 v = mulRatio(ref transformRatio, ref vec);
 					return ratioToPixel(ref v);
