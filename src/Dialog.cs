@@ -72,7 +72,7 @@ public class Dialog : AExclusiveMenuPresenter
 		{
 			callback_ok();
 		}
-		if ((bool)lastPresenter)
+		if (lastPresenter)
 		{
 			lastPresenter.Show();
 		}
@@ -89,7 +89,7 @@ public class Dialog : AExclusiveMenuPresenter
 		{
 			callback_cancel();
 		}
-		if ((bool)lastPresenter)
+		if (lastPresenter)
 		{
 			lastPresenter.Show();
 		}
@@ -106,7 +106,7 @@ public class Dialog : AExclusiveMenuPresenter
 	/// </summary>
 	private void Update()
 	{
-		if ((bool)connectedGO && connectedGO.animation["In"].normalizedTime >= 1f)
+		if (connectedGO && connectedGO.animation["In"].normalizedTime >= 1f)
 		{
 			Time.timeScale = 0f;
 		}

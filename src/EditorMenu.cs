@@ -68,10 +68,10 @@ public class EditorMenu : AExclusiveMenuPresenter
 	/// </summary>
 	private void DestroyEditorComponents()
 	{
-		UnityEngine.Object.DestroyImmediate(GetComponent<LevelItemEditorBehaviour>());
-		UnityEngine.Object.DestroyImmediate(GetComponent<LevelObstacleEditorBehaviour>());
-		UnityEngine.Object.DestroyImmediate(GetComponent<LevelDecorationEditorBehaviour>());
-		UnityEngine.Object.DestroyImmediate(GetComponent<LevelSliceEditorBehaviour>());
+		DestroyImmediate(GetComponent<LevelItemEditorBehaviour>());
+		DestroyImmediate(GetComponent<LevelObstacleEditorBehaviour>());
+		DestroyImmediate(GetComponent<LevelDecorationEditorBehaviour>());
+		DestroyImmediate(GetComponent<LevelSliceEditorBehaviour>());
 	}
 
 	/// <summary>
@@ -81,9 +81,9 @@ public class EditorMenu : AExclusiveMenuPresenter
 	private void AktivateSliceMode(object sender, EventArgs e)
 	{
 		DestroyEditorComponents();
-		base.gameObject.AddComponent<LevelSliceEditorBehaviour>();
-		menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = (menu.beachTab.disabled = false)))));
-		menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = (menu.beachTab.color = Color.white)))));
+		gameObject.AddComponent<LevelSliceEditorBehaviour>();
+		menu.mirrorTab.disabled = menu.concreteTab.disabled = menu.metalTab.disabled = menu.woodTab.disabled = menu.stripesTab.disabled = menu.beachTab.disabled = false;
+		menu.mirrorTab.color = menu.concreteTab.color = menu.metalTab.color = menu.woodTab.color = menu.stripesTab.color = menu.beachTab.color = Color.white;
 	}
 
 	/// <summary>
@@ -93,7 +93,7 @@ public class EditorMenu : AExclusiveMenuPresenter
 	private void EnterPlayMode()
 	{
 		GetComponent<EditorStopMenu>().enabled = true;
-		base.enabled = false;
+		enabled = false;
 		DestroyEditorComponents();
 		menu_bg.SetActiveRecursively(false);
 		FollowerCam.instance.target = Player.instance.GetComponent<CamTarget>();
@@ -114,7 +114,7 @@ public class EditorMenu : AExclusiveMenuPresenter
 	private void OnEnable()
 	{
 		// When menu_bg is unassigned, nothing is set up here.
-		if ((bool)menu_bg)
+		if (menu_bg)
 		{
 			if (!GetComponent<LevelSliceEditorBehaviour>())
 			{
@@ -153,23 +153,23 @@ public class EditorMenu : AExclusiveMenuPresenter
 		menu.obstaclesTab.Up += delegate
 		{
 			DestroyEditorComponents();
-			base.gameObject.AddComponent<LevelObstacleEditorBehaviour>();
-			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = (menu.beachTab.disabled = true)))));
-			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = (menu.beachTab.color = new Color(0f, 0f, 0f, 0f))))));
+			gameObject.AddComponent<LevelObstacleEditorBehaviour>();
+			menu.mirrorTab.disabled = menu.concreteTab.disabled = menu.metalTab.disabled = menu.woodTab.disabled = menu.stripesTab.disabled = menu.beachTab.disabled = true;
+			menu.mirrorTab.color = menu.concreteTab.color = menu.metalTab.color = menu.woodTab.color = menu.stripesTab.color = menu.beachTab.color = new Color(0f, 0f, 0f, 0f);
 		};
 		menu.decorationTab.Up += delegate
 		{
 			DestroyEditorComponents();
-			base.gameObject.AddComponent<LevelDecorationEditorBehaviour>();
-			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = (menu.beachTab.disabled = true)))));
-			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = (menu.beachTab.color = new Color(0f, 0f, 0f, 0f))))));
+			gameObject.AddComponent<LevelDecorationEditorBehaviour>();
+			menu.mirrorTab.disabled = menu.concreteTab.disabled = menu.metalTab.disabled = menu.woodTab.disabled = menu.stripesTab.disabled = menu.beachTab.disabled = true;
+			menu.mirrorTab.color = menu.concreteTab.color = menu.metalTab.color = menu.woodTab.color = menu.stripesTab.color = menu.beachTab.color = new Color(0f, 0f, 0f, 0f);
 		};
 		menu.itemsTab.Up += delegate
 		{
 			DestroyEditorComponents();
-			base.gameObject.AddComponent<LevelItemEditorBehaviour>();
-			menu.mirrorTab.disabled = (menu.concreteTab.disabled = (menu.metalTab.disabled = (menu.woodTab.disabled = (menu.stripesTab.disabled = (menu.beachTab.disabled = true)))));
-			menu.mirrorTab.color = (menu.concreteTab.color = (menu.metalTab.color = (menu.woodTab.color = (menu.stripesTab.color = (menu.beachTab.color = new Color(0f, 0f, 0f, 0f))))));
+			gameObject.AddComponent<LevelItemEditorBehaviour>();
+			menu.mirrorTab.disabled = menu.concreteTab.disabled = menu.metalTab.disabled = menu.woodTab.disabled = menu.stripesTab.disabled = menu.beachTab.disabled = true;
+			menu.mirrorTab.color = menu.concreteTab.color = menu.metalTab.color = menu.woodTab.color = menu.stripesTab.color = menu.beachTab.color = new Color(0f, 0f, 0f, 0f);
 		};
 		menu.concreteTab.Up += delegate
 		{
@@ -218,7 +218,7 @@ public class EditorMenu : AExclusiveMenuPresenter
 			// Only OK leaves the editor; Cancel just closes the dialog.
 			Dialog.Show(Localize_.Localize("exit_map_editor_message"), delegate
 			{
-				App.Instance.Menu.Execute("/", new object[0]);
+				App.Instance.Menu.Execute("/");
 			}, null);
 		};
 		// The editor always opens in slice mode.

@@ -52,7 +52,7 @@ public class ItemBehaviour : MonoBehaviour {
             return;
         }
         
-        foreach(VisualisationBehaviour visual in base.GetComponentsInChildren<VisualisationBehaviour>()){
+        foreach(VisualisationBehaviour visual in GetComponentsInChildren<VisualisationBehaviour>()){
             // play animation
             visual.animation.Play("ItemWhobble");
 

@@ -10,7 +10,7 @@ public class LetterItemBehaviour : ItemBehaviour
     public override AItemEffect StartItemEffect(GameObject parent)
     {
         // Letters have no timed effect, so no component is returned.
-        string letter = base.gameObject.GetComponentInChildren<LetterBehaviour>().letter;
+        string letter = gameObject.GetComponentInChildren<LetterBehaviour>().letter;
 
         IngameHUD.instance.OnLetterCollected(letter);
 

@@ -9,7 +9,7 @@ public class SkateboardItemBehaviour : ItemBehaviour {
 
     public override AItemEffect StartItemEffect(GameObject parent) {
         // No effect - just a unlock-item
-        SkateboardItem skateboard = base.gameObject.GetComponentInChildren<SkateboardItem>();
+        SkateboardItem skateboard = gameObject.GetComponentInChildren<SkateboardItem>();
         SkateboardTextureHelper.SkateboardSkins skitem = skateboard.skateboard_skin;
         LevelResultMenu result = LevelResultMenu.instance;
         // The unlock only happens while a result menu exists and the board is still locked, so

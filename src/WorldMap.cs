@@ -114,7 +114,7 @@ public class WorldMap : AExclusiveMenuPresenter
         InitButton(ref menu.buttonSurvival, 4);
 
 		menu.backButton.Up += (object sender, System.EventArgs args) => {
-			Obdalio.App.Instance.Menu.Execute("/", new object[0]);
+			Obdalio.App.Instance.Menu.Execute("/");
 		};
 
 		// wichtig
@@ -222,7 +222,7 @@ public class WorldMap : AExclusiveMenuPresenter
 		// showing.
 		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape) && !levelSelection.enabled)
 		{
-			App.Instance.Menu.Execute("/", new object[0]);
+			App.Instance.Menu.Execute("/");
 		}
 	}
 }
