@@ -31,7 +31,7 @@ public class BoxedCam : MonoBehaviour {
 	private void AddBoxes()
 	{
 		// Change me to your default aspect
-		float _MaxAspect = (float)4.0/(float)3.0;
+		float _MaxAspect = 4.0f/3.0f;
 		float _FullAspect = (float)Screen.width/(float)Screen.height;
 	    float _Aspect =  _FullAspect / _MaxAspect;
 		      

@@ -153,12 +153,12 @@ public class GlobalSettings : Singleton< GlobalSettings >
 	}	
 	
 	public float percentBoardsCaptured() {
-		float num = 0;
+		float total = 0;
 		float unlocked = 0;
 		
 		for( int i = 0; i < 14; i++)
 		{
-			num++;
+			total++;
 			
 			if(IsBoardUnlocked(i))
 			{
@@ -166,8 +166,8 @@ public class GlobalSettings : Singleton< GlobalSettings >
 			}
 		}
 		
-		// num always ends up at 14, so one unlocked board gives 1/14, about 0.071.
-		return unlocked / num;
+		// total always ends up at 14, so one unlocked board gives 1/14, about 0.071.
+		return unlocked / total;
 	}
 	
 	public void UnlockBoard(int index)
@@ -213,10 +213,9 @@ public class GlobalSettings : Singleton< GlobalSettings >
 	
 	
 	private bool ExtractLevelNumbers(ref string _fullLevelName){
-		string levelName = _fullLevelName.ToString();
 		// Takes the first "major<sep>minor" pair out of the id; for example "levels/3_12.xml"
 		// becomes "3_12".
-		Match levelNumbers = Regex.Match(levelName, @"\d+[._-]\d+");
+		Match levelNumbers = Regex.Match(_fullLevelName, @"\d+[._-]\d+");
 		if( levelNumbers.Success ) {
 			_fullLevelName = levelNumbers.Value;
 			return true;	

@@ -273,7 +273,7 @@ public class IngameHUD : AExclusiveMenuPresenter
 		}
 		
 		if (score != null)
-			menu.HUDScore.Text = System.Convert.ToInt32(score.Score).ToString();
+			menu.HUDScore.Text = score.Score.ToString();
 
 
 		// Fades from opaque to invisible over LETTER_DURATION; Max keeps the alpha from going

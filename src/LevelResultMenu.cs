@@ -120,8 +120,8 @@ public class LevelResultMenu : AExclusiveMenuPresenter
 				MusicPlayerBehaviour.instance.fireAndForget(MusicPlayerBehaviour.eSFXId.ITEM_SCORE_BONUS);
 				dt = 0;
 			}
-			dt += 200.0f/(float)score_add;
-			yield return new WaitForSeconds(200.0f/(float)score_add);
+			dt += 200.0f/score_add;
+			yield return new WaitForSeconds(200.0f/score_add);
 		}
 		total_score += score_add;
 		menu.pointLabel.Text = string.Format(COUNTER_FORMAT, total_score);

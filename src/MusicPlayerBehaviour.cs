@@ -91,9 +91,8 @@ public class MusicPlayerBehaviour : MonoBehaviour {
 	void StartSong()
 	{
 		if(tracks.Length > 0) {
-			AudioClip audio_clip = null;
 			// The modulo keeps an out-of-range CurrentSong valid, here and in JukeBox.
-			audio_clip = tracks[current_song % tracks.Length];
+			AudioClip audio_clip = tracks[current_song % tracks.Length];
 			Platform.Instance.Log("Starting song '"+audio_clip.name+"' is ready:"+audio_clip.isReadyToPlay);
 			
 			audio.Stop();

@@ -30,9 +30,7 @@ public class ScoreCounter : MonoBehaviour
 
     public void AddScore(int value)
     {
-        var score_value = value;
-
-        Score += score_value;
+        Score += value;
 
         // Clamps after adding, so a sum can pass MAX_SCORE briefly. Int overflow near the cap is
         // not guarded against.
@@ -42,9 +40,9 @@ public class ScoreCounter : MonoBehaviour
         }
 
         //Calculate the highest combo so far
-        if (score_value > HighestCombo)
+        if (value > HighestCombo)
         {
-            HighestCombo = score_value;
+            HighestCombo = value;
         }
 
     }
@@ -52,7 +50,7 @@ public class ScoreCounter : MonoBehaviour
     public void AddScoreAndMultiply(int value)
     {
 		// Example: value 50 with Multiplier 3 adds 150.
-		int score_value = (value * Multiplier);
+		int score_value = value * Multiplier;
 		
         Score += score_value;
 
@@ -72,7 +70,7 @@ public class ScoreCounter : MonoBehaviour
 
     public void IncreaseMultiplier()
     {
-        Multiplier = (Multiplier + 1);
+        Multiplier = Multiplier + 1;
     }
 
     /// <summary>
@@ -80,7 +78,7 @@ public class ScoreCounter : MonoBehaviour
     /// </summary>
     public void DecreaseMultiplier()
     {
-        Multiplier = (Multiplier - 1);
+        Multiplier = Multiplier - 1;
         if (Multiplier < 1)
         {
             Multiplier = 1;

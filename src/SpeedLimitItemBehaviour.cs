@@ -4,8 +4,7 @@ public class SpeedLimitItemBehaviour : ItemBehaviour {
 
     public override AItemEffect StartItemEffect(GameObject parent) {
         // The effect lives on the collector object passed in, not on the item.
-        SpeedLimitEffect box_collider = parent.AddComponent<SpeedLimitEffect>();
-        return box_collider;
+        return parent.AddComponent<SpeedLimitEffect>();
     }
 
     public override string CollectMessage()

@@ -11,8 +11,7 @@ public class SpringItemBehaviour : ItemBehaviour {
     }
     
     public override AItemEffect StartItemEffect(GameObject parent) {
-        SpringItemEffect box_collider = parent.AddComponent<SpringItemEffect>();
-        return box_collider;
+        return parent.AddComponent<SpringItemEffect>();
     }
 
     public override string CollectMessage()

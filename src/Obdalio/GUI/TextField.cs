@@ -50,13 +50,13 @@ namespace Obdalio.GUI
 			if(max == 0)
 			{
 				nval = UnityEngine.GUI.TextField(ScreenUtil.Transform(ref dimension),
-									 (string)val,
+									 val,
 									 !disabled ? gui_style : disabled_gui_style);
 			}
 			else
 			{
 				nval = UnityEngine.GUI.TextField(ScreenUtil.Transform(ref dimension),
-									 (string)val, max,
+									 val, max,
 									 !disabled ? gui_style : disabled_gui_style);
 			}
 			
