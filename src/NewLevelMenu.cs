@@ -39,7 +39,7 @@ public class NewLevelMenu : AExclusiveMenuPresenter {
 	/// + 5) % 5 = 4.
 	/// </summary>
 	void changeCity (int delta)	{
-		int max = 5;
+		int max = (int)Models.Level.eCity.COUNT;
 		
 		// Adding max keeps the left side non-negative so % never yields a negative index.
 		currentCity = (Models.Level.eCity) (((int) currentCity + delta + max) % max);
