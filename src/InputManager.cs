@@ -17,8 +17,7 @@ public class InputManager : Singleton<InputManager>
 		case ButtonMode.none: return Input.GetButton(name) || (buttons.ContainsKey(name) && buttons[name]);
 		
 		// The assignment inside !( ) clears the virtual button, so a soft press counts once. It
-		// indexes buttons[name] even when the key is absent; this throws whenever Input reports
-		// the key down, and also when it doesn't.
+		// writes buttons[name] even when the key is absent, which adds the key.
 		case ButtonMode.down: return (Input.GetButtonDown(name) || (buttons.ContainsKey(name) && buttons[name])) && !(buttons[name] = false);
 		case ButtonMode.up: return Input.GetButtonUp(name) || (buttons.ContainsKey(name) && buttons[name]);
 		}
