@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Base of a skater move; one state of the skater state machine.
 /// </summary>
-[System.SerializableAttribute()]
+[System.Serializable]
 public abstract class AMove
 	: IFSMState<ASkater>, IMFSMState<ASkater>
 {

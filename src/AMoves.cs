@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 using System.Collections.Generic;
-[System.SerializableAttribute()]
+[System.Serializable]
 public class AMoves<MoveType> where MoveType : AMove
 {
 	public List<MoveType> list = new List<MoveType>();

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 public class I18nConfig
 {
 	public SystemLanguage DefaultLanguage = SystemLanguage.English;
-	[XmlArrayItemAttribute("Language")]
+	[XmlArrayItem("Language")]
 	public List< SystemLanguage > SupportedLanguages = new List<SystemLanguage>();
 	
 	public I18nConfig()
