@@ -230,9 +230,7 @@ namespace Host
 		public static string Command(string line)
 		{
 			string text = line.Trim();
-			int hash = text.IndexOf('#');
-			if (hash == 0) return string.Empty;
-			if (text.Length == 0) return string.Empty;
+			if (text.Length == 0 || text.StartsWith("#")) return string.Empty;
 			string[] parts = text.Split(new[] { ' ' }, 2);
 			string verb = parts[0], rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
 			string[] args = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);

@@ -318,15 +318,15 @@ namespace UnityEngine
 				fixed_accumulator -= Time.fixedDeltaTime;
 				Time.in_fixed = true;
 				Time.fixedTime += Time.fixedDeltaTime;
-				foreach (MonoBehaviour b in Live()) if (b.enabled_ && b.started && !b.destroyed) Call(b, "FixedUpdate");
+				CallStarted("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
 				Time.in_fixed = false;
 			}
 			RunStarts();
-			foreach (MonoBehaviour b in Live()) if (b.enabled_ && b.started && !b.destroyed) Call(b, "Update");
+			CallStarted("Update");
 			Animation.Advance(Time.deltaTime);
 			RunCoroutines(false);
-			foreach (MonoBehaviour b in Live()) if (b.enabled_ && b.started && !b.destroyed) Call(b, "LateUpdate");
+			CallStarted("LateUpdate");
 			GUI.BeginFrame();
 			foreach (MonoBehaviour b in Live())
 				if (b.enabled_ && !b.destroyed)
@@ -336,7 +336,6 @@ namespace UnityEngine
 				}
 			GUI.EndFrame();
 			RunCoroutines(true);
-			Input.EndFrame();
 			while (doomed.Count > 0)
 			{
 				Object o = doomed[0];
@@ -344,6 +343,12 @@ namespace UnityEngine
 				DestroyNow(o);
 			}
 			if (pending_scene != null) LoadScene();
+		}
+
+		/// <summary>Calls the method on every live, enabled behaviour that has started.</summary>
+		static void CallStarted(string name)
+		{
+			foreach (MonoBehaviour b in Live()) if (b.enabled_ && b.started && !b.destroyed) Call(b, name);
 		}
 
 		static void RunStarts()

@@ -22,10 +22,7 @@ namespace UnityEngine
 	public class Font : Object { }
 	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 	public class Texture : Object { public int width = 64, height = 64; }
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-	}
+	public class Texture2D : Texture { }
 
 	public class TextAsset : Object
 	{

@@ -128,12 +128,19 @@ namespace UnityEngine
 				contacts = new[] { new ContactPoint { point = p, normal = Vector3.up, thisCollider = self, otherCollider = other } } };
 		}
 
+		/// <summary>Adds or removes the pair; false when it already was so.</summary>
+		static bool Change(List<KeyValuePair<Collider, Collider>> pairs, Collider a, Collider b, bool present)
+		{
+			var pair = new KeyValuePair<Collider, Collider>(a, b);
+			if (present == pairs.Contains(pair)) return false;
+			if (present) pairs.Add(pair); else pairs.Remove(pair);
+			return true;
+		}
+
 		/// <summary>Stand-in only: the host reports that two colliders touch or part.</summary>
 		public static void Contact(Collider a, Collider b, bool touching)
 		{
-			var pair = new KeyValuePair<Collider, Collider>(a, b);
-			if (touching == contacts.Contains(pair)) return;
-			if (touching) contacts.Add(pair); else contacts.Remove(pair);
+			if (!Change(contacts, a, b, touching)) return;
 			string message = touching ? "OnCollisionEnter" : "OnCollisionExit";
 			Engine.Send(Receiver(a), message, Make(a, b));
 			Engine.Send(Receiver(b), message, Make(b, a));
@@ -142,9 +149,7 @@ namespace UnityEngine
 		/// <summary>Stand-in only: the host reports that a collider enters or leaves a trigger.</summary>
 		public static void Trigger(Collider a, Collider b, bool inside)
 		{
-			var pair = new KeyValuePair<Collider, Collider>(a, b);
-			if (inside == triggers.Contains(pair)) return;
-			if (inside) triggers.Add(pair); else triggers.Remove(pair);
+			if (!Change(triggers, a, b, inside)) return;
 			string message = inside ? "OnTriggerEnter" : "OnTriggerExit";
 			Engine.Send(Receiver(a), message, b);
 			Engine.Send(Receiver(b), message, a);

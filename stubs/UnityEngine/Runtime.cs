@@ -98,7 +98,6 @@ namespace UnityEngine
 			keys_down.Clear(); keys_down.UnionWith(keys_next);
 			keys_next.Clear();
 		}
-		internal static void EndFrame() { }
 		internal static void Reset()
 		{
 			keys_down.Clear(); keys_next.Clear(); buttons.Clear(); buttons_before.Clear(); buttons_now.Clear();
